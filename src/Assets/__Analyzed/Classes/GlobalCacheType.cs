@@ -1,0 +1,4 @@
+public enum GlobalCacheType
+{
+    ObstacleCar = 0
+}

@@ -1,0 +1,43 @@
+public enum ChannelID{
+
+	Unknown = 0,		//未知
+	iPhone = 1,	//网页
+	WP8 = 2,	//WP8
+	IAB = 3,	//IAB苹果支付
+	Alipay = 4,	//支付宝
+	CM = 5,	//中国移动
+	CU = 6,	//中国联通
+	CT = 7,	//中国电信
+	MM = 8,	//MM手机支付
+	XIAOMI = 9,
+	BaiDu = 10,
+	M360 = 360,  /*360SDK*/
+	UC = 361,  /*UCSDK*/
+	DangLe = 362,  /*当乐SDK*/
+	SouGou = 363,	//搜狗SDK
+	PPS = 364,	//PPSSDK
+	LENOVO = 365,//lenovo
+	JinLi = 366,//金立SDK
+	KuPai = 367,//酷派SDK
+	HuaWei = 368,//华为SDK
+	BuBuGao = 369,//BuBuGaoSDK
+	NDuo = 370,//N多市场SDK
+	OuPeng = 371,//oupeng
+	JiFengWang = 372,//JiFengWank
+	Self = 373,//self 
+	SelfGB = 374,//external
+	JinShan = 375,//金山SDK
+	SiKai = 376,//思开SDK
+	AoYou = 377,//傲游
+	ShouYouTianXia = 378,//手游天下
+	WanDouJia = 379,//豌豆荚
+	Tencent = 380,//应用宝
+	Oppo = 381,	//Oppo
+	Youku = 382,
+	MeiZu = 383,	//魅族
+	ChangXiangKeJi = 384,
+	WangQin = 385,
+	Samsung = 386,
+	AppChina = 387,
+	AnZhi = 388 //anzhi
+}

@@ -1,0 +1,6 @@
+public enum Gender
+{
+    UNKNOW = 0,                                                                       
+    MALE,                                                                               
+    FEMALE                                                                            
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIHintEvent : MonoBehaviour 
+{
+	void Close()
+	{
+		this.gameObject.SetActive(false);
+	}
+}
