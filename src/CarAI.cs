@@ -57,6 +57,8 @@ public class CarAI : MonoBehaviour {
 	public bool startToRestore;
 	public bool isUsed;
 	public bool hasCollided;
+	public const float perfectOverCarGap = 1.5f;	//完美超车：超车时与摩托的横向距离小于此值（米）
+	private bool aheadOfMoto;
 	private Dictionary<int, Texture> car1Textures = new Dictionary<int, Texture>();
 	private Dictionary<int, Texture> car2Textures = new Dictionary<int, Texture>();
 	private Dictionary<int, Texture> car3Textures = new Dictionary<int, Texture>();
@@ -153,6 +155,13 @@ public class CarAI : MonoBehaviour {
 				}
 				return;
 			}
+			Vector3 motoPos = ComponentFactory.Get<MotorAI>().GetCurrentPosition();
+			if (aheadOfMoto && transform.position.z < motoPos.z && !hasCollided && !Config.isPlayPaused && !Config.isCrash) {
+				Config.currentPlayOverCar++;
+				if (Mathf.Abs(motoPos.x - transform.position.x) < perfectOverCarGap) Config.currentProfectOverCar++;
+				BgSoundSys.audio_mode = 4;
+			}
+			aheadOfMoto = transform.position.z >= motoPos.z;
 
 			if (isTurn || turnCompleted) {
 				if (transform.position.z - ComponentFactory.Get<MotorAI>().GetCurrentPosition().z <= startToTurnDistance) {

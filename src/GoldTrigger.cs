@@ -18,7 +18,7 @@ public class GoldTrigger : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		transform.Rotate (new Vector3(100.0f * Time.deltaTime, 0, 0));
-		if (!Config.isPlayPaused){
+		if (Config.isPlayPaused){
 			return;
 		}
 		if (destoryTime < 0.1f) {
@@ -41,7 +41,7 @@ public class GoldTrigger : MonoBehaviour {
 			}
 			int goldByCollect =  PlayerGameStatusSys.GetInt (GameDataKey.GoldByCollect.ToString(), 0);
 			goldByCollect++;
-			if (transform.name.Equals("biggold")) {
+			if (transform.name.StartsWith("biggold")) {
 				goldByCollect = goldByCollect + 4;
 				Config.GoldByPlaying = Config.GoldByPlaying + 4;
 			}

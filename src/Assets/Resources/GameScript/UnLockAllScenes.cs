@@ -64,6 +64,7 @@ public class UnLockAllScenes : UIPageBase
         else if (GameConfig.Scenes[scenesIndex].Price <= GameConfig.Products.GoldCount)
         {            
             GameConfig.Products.GoldCount -= GameConfig.Scenes[scenesIndex].Price;
+            GameConfig.Scenes[scenesIndex].Unlocked = true;
             PlayerGameStatusSys.Flush();
             switch (Config.competitionType)
             {
@@ -102,6 +103,7 @@ public class UnLockAllScenes : UIPageBase
 		else if (GameConfig.Scenes[scenesIndex].Price <= GameConfig.Products.GoldCount)
 		{
 			GameConfig.Products.GoldCount -= GameConfig.Scenes[scenesIndex].Price;
+			GameConfig.Scenes[scenesIndex].Unlocked = true;
 			PlayerGameStatusSys.Flush();
 			switch (Config.competitionType)
 			{

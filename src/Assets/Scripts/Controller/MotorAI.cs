@@ -401,7 +401,7 @@ public class MotorAI : MonoBehaviour
                     break;
             }
 
-            if (Config.competitionType != CompetitionType.Community)
+            if (Config.competitionType != RaceCategory.Normal)
             {
                 addScore += addScore * 0.05f * GameConfig.Scenes.CurrentIndex;
 
@@ -515,7 +515,7 @@ public class MotorAI : MonoBehaviour
     public void SetDefaultSpeed()
     {
         currentSpeed = oricurSpeed;
-        maxSpeed = GameConfig.Motos.Current.MaxSpeed / 3.578f;
+        maxSpeed = orimaxSpeed;
     }
 
     #endregion

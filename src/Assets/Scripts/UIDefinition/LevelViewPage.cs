@@ -321,8 +321,9 @@ public class LevelViewPage : UIPageBase
     void StartGame()
     {
         ComponentFactory.Get<SoundManager>().PlayBGSound(false);
+        Config.competitionType = RaceCategory.Normal;
         GameControl.PlayGame();
-        if (Config.competitionType == CompetitionType.None)
+        if (Config.competitionType == RaceCategory.Normal)
         {
             TalkingDataControl.TDMissionBengin((GameConfig.Scenes.CurrentIndex + 1) + " - " + (GameConfig.Modes.CurrentIndex + 1));
             int current = GameConfig.Scenes.CurrentIndex * GameConfig.Modes.Count + GameConfig.Modes.CurrentIndex + 1;

@@ -1,4 +1,5 @@
 public enum GlobalCacheType
 {
-    ObstacleCar = 0
+    ObstacleCar = 0,
+    GameData
 }

@@ -5,7 +5,7 @@ public class GameExchange
 {
 	private static int timeout = 12000;
 
-	private static string URLConvert = "https://exchange.example" ;
+	public static string URLConvert = "https://exchange.example" ;
 
 	public  static Hashtable GetExchangeCode(string appId,string deviceId, string code)
 	{

@@ -71,7 +71,7 @@ public class GameOverFaild : MonoBehaviour {
 
             transform.parent.parent.FindChild("PageAward").GetComponent<PageAward>().ShowAward();
         }
-        else if(Config.TestDriveTag == Config.TagStatus.TagByPurchase)
+        else if(Config.TestDriveTag == Config.TagStatus.TagByNormal)
         {
             //下次显示奖励
             //添加奖励

@@ -94,7 +94,7 @@ public class UISwitcher : MonoBehaviour
 
     private void SwitchToGameOver()
     {
-        if (Config.competitionType == CompetitionType.standardMode)
+        if (Config.competitionType == RaceCategory.Normal)
         {
             SwitchPage(UIPageName.Page7GameOver);
         }

@@ -435,7 +435,7 @@ public class Page17MainPage : UIPageBase
         //成绩除数
         infoValNenner = GameConfig.Modes.Current.FinishCondation.ToString();
 
-        if (Config.competitionType == RaceCategory.Story && GameConfig.Scenes.CurrentIndex == 0 && GameConfig.Modes.CurrentIndex < 6 && !Config.isSaveMe)
+        if (Config.competitionType == RaceCategory.Normal && GameConfig.Scenes.CurrentIndex == 0 && GameConfig.Modes.CurrentIndex < 6 && !Config.isSaveMe)
         {
             playHintPanel.SetActive(true);
             string resultStr = string.Empty;

@@ -87,7 +87,7 @@ public class PageAward : UIPageBase {
 		} else {
 			obj = transform.FindChild("Award").gameObject;
 		}
-		if (Config.CurrentAwardType == AwardType.FirstPurchase) {
+		if (Config.CurrentAwardType == AwardType.First) {
 			obj = transform.FindChild("FirstAward").gameObject;
 		}
 		LoadAward();
@@ -136,7 +136,7 @@ public class PageAward : UIPageBase {
 		LoadResourcesMoto.GetAllMoto();
 		LoadResourcesMoto.SetShow(false);
 
-		if(Config.CurrentAwardType == AwardType.FirstPurchase) {
+		if(Config.CurrentAwardType == AwardType.First) {
 			UISwitcher.SwitchPage(UIPageName.Page18StorePage);
 			gameObject.SetActive(false);
 		}else if (Config.CurrentAwardType == AwardType.Good)
@@ -293,7 +293,7 @@ public class PageAward : UIPageBase {
 		Init();
 
 		if (Config.CurrentAwardType != AwardType.AcceptedSuccess) {
-			if (Config.CurrentAwardType != AwardType.FirstPurchase) {
+			if (Config.CurrentAwardType != AwardType.First) {
 				obj.transform.FindChild("Info").gameObject.SetActive(false);
 				obj.transform.FindChild("SuitBG2").gameObject.SetActive(false);
 				obj.transform.FindChild("Prop").gameObject.SetActive(true);
@@ -303,7 +303,7 @@ public class PageAward : UIPageBase {
 
 			awardList = PlayerGameStatusSys.GetString(GameDataKey.AwardValue.ToString()).Split('#');
 
-			if (Config.CurrentAwardType == AwardType.FirstPurchase) {
+			if (Config.CurrentAwardType == AwardType.First) {
 				obj.transform.FindChild("Product/Line1/P1").GetComponent<UISprite>().spriteName = "gift_gold1";
 				obj.transform.FindChild("Product/Line1/P2").GetComponent<UISprite>().spriteName = "gift_gold1";
 				obj.transform.FindChild("Product/Line2/P1").GetComponent<UISprite>().spriteName = "gift_gold2";

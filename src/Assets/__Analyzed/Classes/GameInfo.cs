@@ -1,0 +1,4 @@
+public static class GameInfo
+{
+    public static bool isFirst;
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Xunit;
+
+/// <summary>A start of the host's scene on a save folder of its own; Do runs typed commands and returns what the start printed.</summary>
+public class Game
+{
+	public readonly string DataPath;
+	readonly StringWriter output = new StringWriter();
+	readonly Host host;
+
+	public Game() : this(Path.Combine(Path.GetTempPath(), "crazyrace-test-" + Guid.NewGuid().ToString("N")))
+	{
+	}
+
+	public Game(string dataPath)
+	{
+		DataPath = dataPath;
+		host = new Host(dataPath, output);
+		host.Start();
+	}
+
+	public string Do(params string[] lines)
+	{
+		output.GetStringBuilder().Clear();
+		foreach (string line in lines)
+		{
+			host.Execute(line);
+		}
+		return output.ToString();
+	}
+
+	/// <summary>A second start on the same save, as the player's next launch.</summary>
+	public Game Restart()
+	{
+		return new Game(DataPath);
+	}
+}
+
+[CollectionDefinition("game", DisableParallelization = true)]
+public class GameCollection
+{
+}
