@@ -103,10 +103,6 @@ public class Host
 				EngineLoop.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				Frames(1);
 				break;
-			case "joystick":
-				Scene.Joystick(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
-				Frames(1);
-				break;
 			case "page":
 				UISwitcher.SwitchPage((UIPageName)Enum.Parse(typeof(UIPageName), arg));
 				Frames(1);

@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Reflection.Emit;
 using UnityEngine;
 
-public static class Scene
+public static partial class Scene
 {
 	public static GameObject Root;
 	public static Transform Pages;
@@ -49,7 +49,9 @@ public static class Scene
 	/// <summary>Scene objects outside the pages that hold the game's singletons.</summary>
 	static readonly string[][] objectTable =
 	{
-		new[] { "Singletons", "FingerConduct", "SoundManager", "StaticObstacleGen" },
+		new[] { "FingerConduct", "FingerConduct" },
+		new[] { "SoundManager", "SoundManager" },
+		new[] { "MotoList", "LoadResourcesMoto" },
 	};
 
 	public static void Build(string dataPath, Action<string> log)
@@ -94,11 +96,17 @@ public static class Scene
 		}
 
 		BuildPublic(Root.transform.FindChild("Camera/Public"));
+		BuildGarage();
+		BuildRace();
+		BuildGameOver();
+		BuildRewards();
+		BuildChampionship();
 		Attach(Root, "UISwitcher");
 	}
 
 	public static void Stop()
 	{
+		StopRewards();
 	}
 
 	/// <summary>UIPublic: the hints and the sprite bank (heads, moto pictures).</summary>
@@ -130,6 +138,8 @@ public static class Scene
 
 	static void OnPlaceholder(GameObject go, string path)
 	{
+		PrefabGarage(go, path);
+		PrefabRace(go, path);
 	}
 
 	/// <summary>Attaches a game script by name, as the scene did; a script not in the build yet is left out.</summary>
@@ -186,14 +196,10 @@ public static class Scene
 		return tr;
 	}
 
-	public static void Joystick(float x, float y)
-	{
-	}
-
 	/// <summary>Switches that only the stand-ins need.</summary>
 	public static bool Command(string[] words, string arg)
 	{
-		return false;
+		return RaceCommand(words, arg) || RewardCommand(words, arg);
 	}
 
 	/// <summary>A new start in the same process: the game's static fields go back to their first values, as a new run of the player has them.</summary>
