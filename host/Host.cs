@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -228,6 +229,31 @@ public class Host
 		return field.GetValue(null).ToString();
 	}
 
+	/// <summary>Popups: objects under Pages that are not pages and hold a game script, or sit right under Pages.</summary>
+	void ReportPopups(Transform tr, string prefix, int depth)
+	{
+		for (int i = 0; i < tr.childCount; i++)
+		{
+			Transform child = tr.GetChild(i);
+			string path = prefix + child.name;
+			bool isPage = depth == 0 && Enum.IsDefined(typeof(UIPageName), child.name);
+			if (!isPage && (depth == 0 || child.GetComponents<MonoBehaviour>().Any(script => script.GetType().Assembly == typeof(UISwitcher).Assembly)))
+			{
+				bool active = child.gameObject.activeSelf;
+				bool before;
+				if (popups.TryGetValue(path, out before) && before != active)
+				{
+					output.WriteLine((active ? "open: " : "closed: ") + path);
+				}
+				popups[path] = active;
+			}
+			if (depth < 3)
+			{
+				ReportPopups(child, path + "/", depth + 1);
+			}
+		}
+	}
+
 	/// <summary>Prints what changed: the page, the popups under Pages, the IMGUI labels.</summary>
 	void Report()
 	{
@@ -237,22 +263,7 @@ public class Host
 			lastPage = page;
 			output.WriteLine("page: " + page);
 		}
-		Transform pages = Scene.Pages;
-		for (int i = 0; i < pages.childCount; i++)
-		{
-			Transform child = pages.GetChild(i);
-			if (child.name.StartsWith("Page") && Enum.IsDefined(typeof(UIPageName), child.name))
-			{
-				continue;
-			}
-			bool active = child.gameObject.activeSelf;
-			bool before;
-			if (popups.TryGetValue(child.name, out before) && before != active)
-			{
-				output.WriteLine((active ? "open: " : "closed: ") + child.name);
-			}
-			popups[child.name] = active;
-		}
+		ReportPopups(Scene.Pages, "", 0);
 		string gui = string.Join(" | ", EngineLoop.GuiLabels);
 		if (gui != lastGui)
 		{

@@ -95,6 +95,7 @@ public static partial class Scene
 			message.functionName = row[2];
 		}
 
+		SetField(Pages.FindChild("TitleMenuButton"), "setting", Pages.FindChild("TitleMenuButton/SettingPage").gameObject);
 		BuildPublic(Root.transform.FindChild("Camera/Public"));
 		BuildGarage();
 		BuildRace();
@@ -151,6 +152,21 @@ public static partial class Scene
 			return null;
 		}
 		return EngineLoop.AttachScript(go, type);
+	}
+
+	/// <summary>Points an inspector field of the named script on the object at what the scene had there.</summary>
+	public static void SetField(Transform tr, string field, object value)
+	{
+		foreach (MonoBehaviour script in tr.GetComponents<MonoBehaviour>())
+		{
+			FieldInfo f = script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (f != null)
+			{
+				f.SetValue(script, value);
+				return;
+			}
+		}
+		throw new ArgumentException("no field " + field + " on " + tr.name);
 	}
 
 	/// <summary>Finds an object by path from Camera/Pages (or from the UI root, or a root object), creating nothing.</summary>
