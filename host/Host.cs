@@ -31,8 +31,21 @@ public class Host
 	{
 		Current = this;
 		Directory.CreateDirectory(dataPath);
-		Scene.Build(dataPath, s => { if (logOn) output.WriteLine("log: " + s); });
+		Scene.Build(dataPath, Log);
 		Frames(2);
+	}
+
+	/// <summary>Debug.Log lines: all of them with `log on`; else only what the billing, ad, dialler and share stand-ins would put on screen.</summary>
+	void Log(string text)
+	{
+		if (logOn)
+		{
+			output.WriteLine("log: " + text);
+		}
+		else if (text.StartsWith("Billing:") || text.StartsWith("Recommend: open") || text.StartsWith("Telephone:") || text.StartsWith("Share:"))
+		{
+			output.WriteLine(text);
+		}
 	}
 
 	public void Stop()
