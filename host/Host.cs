@@ -242,7 +242,7 @@ public class Host
 		return field.GetValue(null).ToString();
 	}
 
-	/// <summary>Popups: objects under Pages that are not pages and hold a game script, or sit right under Pages.</summary>
+	/// <summary>Popups: objects under Pages that are not pages and hold a game script, or sit right under Pages or a page.</summary>
 	void ReportPopups(Transform tr, string prefix, int depth)
 	{
 		for (int i = 0; i < tr.childCount; i++)
@@ -250,7 +250,7 @@ public class Host
 			Transform child = tr.GetChild(i);
 			string path = prefix + child.name;
 			bool isPage = depth == 0 && Enum.IsDefined(typeof(UIPageName), child.name);
-			if (!isPage && (depth == 0 || child.GetComponents<MonoBehaviour>().Any(script => script.GetType().Assembly == typeof(UISwitcher).Assembly)))
+			if (!isPage && (depth <= 1 || child.GetComponents<MonoBehaviour>().Any(script => script.GetType().Assembly == typeof(UISwitcher).Assembly)))
 			{
 				bool active = child.gameObject.activeSelf;
 				bool before;
