@@ -77,6 +77,7 @@ public class Host
 			EngineLoop.Frame();
 			Report();
 		}
+		ReportGui();
 	}
 
 	/// <summary>Runs one typed command; false when the start should end.</summary>
@@ -267,7 +268,7 @@ public class Host
 		}
 	}
 
-	/// <summary>Prints what changed: the page, the popups under Pages, the IMGUI labels.</summary>
+	/// <summary>Prints what changed in a frame: the page and the popups under Pages.</summary>
 	void Report()
 	{
 		string page = CurrentPage();
@@ -277,6 +278,11 @@ public class Host
 			output.WriteLine("page: " + page);
 		}
 		ReportPopups(Scene.Pages, "", 0);
+	}
+
+	/// <summary>The IMGUI labels, when they changed since the last command.</summary>
+	void ReportGui()
+	{
 		string gui = string.Join(" | ", EngineLoop.GuiLabels);
 		if (gui != lastGui)
 		{

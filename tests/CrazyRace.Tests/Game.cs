@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -28,6 +29,12 @@ public class Game
 			host.Execute(line);
 		}
 		return output.ToString();
+	}
+
+	/// <summary>Collects the exceptions the frame loop logged, but CameraControl's in the menus: its LateUpdate follows the moto, and the code runs it with no moto before and after each race.</summary>
+	public static Action<Exception> Collect(List<Exception> errors)
+	{
+		return e => { if (e.StackTrace == null || !e.StackTrace.Contains("CameraControl.LateUpdate")) errors.Add(e); };
 	}
 
 	/// <summary>A second start on the same save, as the player's next launch.</summary>

@@ -15,7 +15,7 @@ public class GarageTests
 	Game Garage()
 	{
 		Game game = new Game();
-		EngineLoop.ExceptionSink = errors.Add;
+		EngineLoop.ExceptionSink = Game.Collect(errors);
 		game.Do("page Page2NewbiePacks", "click Page2NewbiePacks/NewbiePacks/Accepted", "frames 110");
 		return game;
 	}

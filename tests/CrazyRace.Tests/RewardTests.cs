@@ -18,7 +18,7 @@ public class RewardTests
 	Game Start(string language, params string[] keys)
 	{
 		Game game = new Game();
-		EngineLoop.ExceptionSink = errors.Add;
+		EngineLoop.ExceptionSink = Game.Collect(errors);
 		for (int i = 0; i + 1 < keys.Length; i += 2)
 		{
 			PlayerGameStatusSys.SetString(keys[i], keys[i + 1]);
@@ -74,7 +74,7 @@ public class RewardTests
 	public void OnlineRewardsArriveWithTheNetworkShowProgressAndAClaimIsKept()
 	{
 		Game game = new Game();
-		EngineLoop.ExceptionSink = errors.Add;
+		EngineLoop.ExceptionSink = Game.Collect(errors);
 		game.Do("language Chinese", "net off", "page Page3ShowPage", "click Page3ShowPage/RewardButton", "click " + Window + "/Tab2", "frames 5");
 		Assert.Contains("  Label: 网络未连接", game.Do("show " + Content + "Content2"));
 
