@@ -62,6 +62,7 @@ public static partial class Scene
 		Application.persistentDataPath = dataPath;
 		EngineLoop.LogSink = log;
 		EngineLoop.PlaceholderCreated = OnPlaceholder;
+		Config.appVersion = typeof(Scene).Assembly.GetName().Version.ToString(2);
 		EngineLoop.ResourceKind = path => path.StartsWith("Sound/") ? typeof(AudioClip) : typeof(GameObject);
 
 		foreach (string[] row in objectTable)

@@ -57,7 +57,7 @@ public class ShellTests
 		game.Do(tap, tap, tap);
 		Assert.DoesNotContain("IAB V", game.Do("show"));
 		game.Do(tap);
-		Assert.Contains("IAB V", game.Do("show"));
+		Assert.Contains("IAB V" + Config.appVersion, game.Do("show"));
 
 		string log = game.Do("log on", ButtonTap(game, "recommendCorner"));
 		Assert.Contains("Recommend: open", log);
