@@ -28,15 +28,8 @@ public static class Localization
 		return col < row.Length ? row[col] : key;
 	}
 
-	/// <summary>Whether the table holds the key.</summary>
-	public static bool Exists(string key)
-	{
-		if (mTable == null && !Load()) return false;
-		return key != null && mTable.ContainsKey(key);
-	}
-
 	/// <summary>Reads the table from the "Localization" text asset; false when it is not found.</summary>
-	public static bool Load()
+	static bool Load()
 	{
 		TextAsset asset = Resources.Load("Localization", typeof(TextAsset)) as TextAsset;
 		if (asset == null || string.IsNullOrEmpty(asset.text)) return false;
@@ -45,7 +38,7 @@ public static class Localization
 	}
 
 	/// <summary>Replaces the table by this text (first line: KEY,English,Chinese).</summary>
-	public static void Load(string csv)
+	static void Load(string csv)
 	{
 		Dictionary<string, string[]> table = new Dictionary<string, string[]>();
 		List<string[]> rows = ParseCsv(csv);

@@ -1,19 +1,6 @@
-// Replacement of the NGUI 3 plug-in: UIToggle, a check box holding an on/off value.
+// Replacement of the NGUI 3 plug-in: UIToggle, a check box (the game only declares a field of it).
 using UnityEngine;
 
 public class UIToggle : UIWidgetContainer
 {
-	bool mValue = false;
-
-	public bool value
-	{
-		get { return mValue; }
-		set { mValue = value; }
-	}
-
-	public bool isChecked
-	{
-		get { return mValue; }
-		set { mValue = value; }
-	}
 }

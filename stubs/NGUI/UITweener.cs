@@ -25,13 +25,6 @@ public abstract class UITweener : MonoBehaviour
 	float mDirection = 1f;
 	float mDelayLeft = -1f;
 
-	/// <summary>Progress within 0..1 (0 = from, 1 = to).</summary>
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); }
-	}
-
 	/// <summary>Goes back to the start of the current direction and applies that value.</summary>
 	public void ResetToBeginning()
 	{
