@@ -31,7 +31,6 @@ namespace UnityEngine
         /// <summary>The scene's root objects (prefab assets excluded), as a snapshot.</summary>
         public static GameObject[] RootObjects { get { return s_roots.ToArray(); } }
 
-        public static int FrameCount { get { return s_frame; } }
 
         // ---------------------------------------------------------------- state
         internal static int s_frame;

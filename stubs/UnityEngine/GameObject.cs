@@ -10,7 +10,6 @@ namespace UnityEngine
         internal Transform m_transform;
         internal bool m_activeSelf = true;
         internal string m_tag = "Untagged";
-        internal int m_layer;
         /// <summary>Stands for scene or prefab content: missing children and components appear on demand.</summary>
         internal bool m_placeholder;
         /// <summary>A loaded prefab (Resources): never live, its clones are.</summary>
@@ -39,12 +38,6 @@ namespace UnityEngine
         {
             get { return m_tag; }
             set { m_tag = value ?? "Untagged"; }
-        }
-
-        public int layer
-        {
-            get { return m_layer; }
-            set { m_layer = value; }
         }
 
         public bool activeSelf { get { return m_activeSelf; } }

@@ -106,7 +106,6 @@ namespace UnityEngine
         {
             GameObject dst = new GameObject(src.name, false);
             dst.m_tag = src.m_tag;
-            dst.m_layer = src.m_layer;
             dst.m_activeSelf = src.m_activeSelf;
             dst.m_placeholder = src.m_placeholder;
             map[src] = dst;

@@ -7,11 +7,9 @@ namespace UnityEngine
     {
         internal Vector3 m_velocity;
         internal bool m_useGravity = true;
-        internal bool m_isKinematic;
 
         public Vector3 velocity { get { return m_velocity; } set { m_velocity = value; } }
         public bool useGravity { get { return m_useGravity; } set { m_useGravity = value; } }
-        public bool isKinematic { get { return m_isKinematic; } set { m_isKinematic = value; } }
 
         internal override void OnAttached() { Physics.s_bodies.Add(this); }
         internal override void OnDetached() { Physics.s_bodies.Remove(this); }
@@ -100,7 +98,7 @@ namespace UnityEngine
             for (int i = 0; i < s_bodies.Count; i++)
             {
                 Rigidbody rb = s_bodies[i];
-                if (rb.m_destroyed || rb.m_isKinematic || !rb.m_gameObject.activeInHierarchy) continue;
+                if (rb.m_destroyed || !rb.m_gameObject.activeInHierarchy) continue;
                 if (rb.m_useGravity) rb.m_velocity.y += Gravity * dt;
                 Vector3 v = rb.m_velocity;
                 if (v.x != 0 || v.y != 0 || v.z != 0) rb.transform.position = rb.transform.position + v * dt;

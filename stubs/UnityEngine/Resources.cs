@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly string[] s_exts = { ".txt", ".xml", ".bytes", ".json" };
 
         public static Object Load(string path) { return Load(path, null); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         /// <summary>A data file under EngineLoop.ResourcesRoot gives a TextAsset; otherwise a blank placeholder of the asked
         /// kind (EngineLoop.ResourceKind, default GameObject, for the untyped call). Same object for the same path.</summary>
