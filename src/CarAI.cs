@@ -57,7 +57,7 @@ public class CarAI : MonoBehaviour {
 	public bool startToRestore;
 	public bool isUsed;
 	public bool hasCollided;
-	public const float perfectOverCarGap = 1.5f;	//完美超车：超车时与摩托的横向距离小于此值（米）
+	public const float perfectOverCarGap = 1.8f;	//完美超车：超车时与摩托的横向距离小于此值（米）
 	private bool aheadOfMoto;
 	private Dictionary<int, Texture> car1Textures = new Dictionary<int, Texture>();
 	private Dictionary<int, Texture> car2Textures = new Dictionary<int, Texture>();

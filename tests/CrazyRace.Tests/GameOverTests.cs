@@ -202,4 +202,35 @@ public class GameOverTests
 		Assert.False(Scene.Lookup("Page7GameOver/success/hintInfo/ShareLiBao").activeSelf);
 	}
 
+	[Fact]
+	public void OnATimedLevelTheCupDecidesTheBoxesAndASecondWinKeepsTheBetterRankingAndTime()
+	{
+		Game game = NewPlayer("net off");
+		LevelAttribute level = GameConfig.Levels[2];
+		int[] coasts = { 3400, 0, 4000, 4500 }, cups = { 1, 0, 2, 3 };
+		string[] boxes = { "box1: 150, box3: 200", "box1: 200, box2: 300, box3: 400", "box2: 100", "" };
+		int ranking = 4, best = 0;
+		for (int i = 0; i < coasts.Length; i++)
+		{
+			PlayerGameStatusSys.SetInt("Invincible", 99);
+			game.Do("page Page3ShowPage", "click Page3ShowPage/GamePlayButton", "click Page4LevelPage/Items/Item2/ClickButton");
+			if (!Scene.Lookup("Page4LevelPage/LevelView").activeSelf)
+			{
+				game.Do("click Page4LevelPage/Items/Item2/ClickButton");
+			}
+			game.Do("click Page4LevelPage/LevelView/StartButton", "frames 60");
+			RaceTests.Ride(game, coasts[i], throttle: false);
+			string output = RaceTests.Ride(game, 8000) + game.Do("frames 250"), shown = game.Do("show " + Over + "success");
+			Assert.Equal(1, Config.finishStatus);
+			Assert.Equal(cups[i], Config.currentCupType);
+			Assert.Contains("sprite: Title1 win_cup" + (cups[i] + 1), output);
+			Assert.Equal(boxes[i], string.Join(", ", new[] { 1, 2, 3 }.Where(b => Scene.Lookup(Over + "success/hintInfo/boxAward/box" + b).activeSelf)
+				.Select(b => "box" + b + ": " + Label(shown, "box" + b + "/Label"))));
+			best = cups[i] < ranking ? (int)Config.currentPlayTime : best;
+			ranking = System.Math.Min(ranking, cups[i]);
+			Assert.Equal(ranking, level.Ranking);
+			Assert.Equal(best, level.Score);
+			game.Do("click " + Over + "success/hintInfo/BtnFinish", "frames 5");
+		}
+	}
 }

@@ -34,13 +34,19 @@ public class RaceTests
 
 	static Vector3 At { get { return Moto.transform.position; } }
 
+	/// <summary>The car the moto passed last: the nearest behind it.</summary>
+	static Vector3 Passed
+	{
+		get { return GameObject.FindGameObjectsWithTag("car").Select(c => c.transform.position).Where(c => c.z < At.z).OrderByDescending(c => c.z).First(); }
+	}
+
 	static IEnumerable<GameObject> Pickups()
 	{
 		return EngineLoop.RootObjects.Where(g => g.activeInHierarchy && pickupNames.Any(n => g.name.StartsWith(n)));
 	}
 
 	/// <summary>Rides with W held, steering like a player to a lane free of cars and bombs (with pickups: toward coins and pickups, cars ignored under a shield).</summary>
-	string Ride(Game game, int frames, bool pickups = false, bool throttle = true)
+	internal static string Ride(Game game, int frames, bool pickups = false, bool throttle = true)
 	{
 		string output = "";
 		for (int f = 0; f < frames && Config.CurrentMode == GameMode.MainPlayMode; f += 3)
@@ -132,7 +138,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void TrafficSpawnsAheadAndOvertakesWinTheOverCarLevel()
+	public void TrafficSpawnsAheadAndOvertakesWinTheOverCarLevelAndOnlyNearMissesArePerfect()
 	{
 		Game game = Race(1);
 		game.Do("frames 150");
@@ -144,6 +150,24 @@ public class RaceTests
 		Assert.Equal(0, Config.currentCupType);
 		Assert.Contains("MainInfo/CommonMode/PanelInfo/LabelValue: 20/20", game.Do("show Page17MainPage"));
 		Assert.Contains("page: Page7GameOver", output + game.Do("frames 120"));
+
+		game = Race(1);
+		game.Do("frames 150");
+		for (int f = 0; f < 500 && Config.currentPlayOverCar == 0; f++)
+		{
+			game.Do("frames 1");
+		}
+		Assert.Equal(2f, At.x - Passed.x);
+		Assert.Equal(0, Config.currentProfectOverCar);
+		game.Do("frames 20");
+		for (int f = 0; f < 200 && Config.currentPlayOverCar == 1 && !Config.isCrash; f++)
+		{
+			float axis = Mathf.Clamp((-1.5f - At.x) * 0.5f - Moto.rigidbody.velocity.x * 0.05f, -0.5f, 0.5f);
+			game.Do("axis Horizontal " + axis.ToString(CultureInfo.InvariantCulture), "frames 1");
+		}
+		Assert.False(Config.isCrash);
+		Assert.Equal(1.5f, Passed.x - At.x, 2);
+		Assert.Equal(1, Config.currentProfectOverCar);
 		NoErrors();
 	}
 
