@@ -3,9 +3,4 @@ public static class BillingStandIn
 {
     /// <summary>false (default): every Pay fails. Only tests set it to true: Pay then succeeds.</summary>
     public static bool AnswerPaid = false;
-
-    static BillingStandIn()
-    {
-        AnswerPaid = false;
-    }
 }

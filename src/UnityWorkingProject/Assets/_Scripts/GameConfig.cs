@@ -11,15 +11,6 @@ public static class GameConfig
     private static LevelCollection levels = null;
     private static ProductCollection products = null;
 
-    static GameConfig()
-    {
-        motos = null;
-        scenes = null;
-        modes = null;
-        levels = null;
-        products = null;
-    }
-
     public static MotoCollection Motos
     {
         get

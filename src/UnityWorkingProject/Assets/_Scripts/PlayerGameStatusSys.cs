@@ -15,12 +15,6 @@ public static class PlayerGameStatusSys
 
     private static Dictionary<string, object> values = null;
 
-    // 每次启动从文件重新读取（内存中的值在第一次使用时加载）
-    static PlayerGameStatusSys()
-    {
-        values = null;
-    }
-
     private static Dictionary<string, object> Values
     {
         get
