@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using UnityEngine;
 
 public class Host
@@ -205,13 +204,13 @@ public class Host
 	void Show(string path)
 	{
 		output.WriteLine("page: " + CurrentPage());
-		Transform root = path.Length > 0 ? (Scene.Lookup(path) != null ? Scene.Lookup(path).transform : null) : Scene.Pages;
-		if (root == null)
+		GameObject found = path.Length > 0 ? Scene.Lookup(path) : Scene.Pages.gameObject;
+		if (found == null)
 		{
 			output.WriteLine("no object: " + path);
 			return;
 		}
-		ShowLabels(root, "");
+		ShowLabels(found.transform, "");
 		foreach (string gui in EngineLoop.GuiLabels)
 		{
 			output.WriteLine("  gui: " + gui);
@@ -237,10 +236,11 @@ public class Host
 		}
 	}
 
+	static readonly FieldInfo currPageName = typeof(UISwitcher).GetField("currPageName", BindingFlags.Static | BindingFlags.NonPublic);
+
 	public static string CurrentPage()
 	{
-		FieldInfo field = typeof(UISwitcher).GetField("currPageName", BindingFlags.Static | BindingFlags.NonPublic);
-		return field.GetValue(null).ToString();
+		return currPageName.GetValue(null).ToString();
 	}
 
 	/// <summary>Popups: objects under Pages that are not pages and hold a game script, or sit right under Pages or a page.</summary>

@@ -44,6 +44,7 @@ public static partial class Scene
 		new[] { "TitleMenuButton/SettingPage/Control/L", "TitleMenuButton/SettingPage", "UIActive" },
 		new[] { "TitleMenuButton/SettingPage/Control/R", "TitleMenuButton/SettingPage", "UIActive" },
 		new[] { "TitleMenuButton/SettingPage/CloseButton", "TitleMenuButton/SettingPage", "UIActive" },
+		new[] { "Page18StorePage/FirstBuy", "Page18StorePage", "ShowFirstBuy" },
 	};
 
 	/// <summary>Scene objects outside the pages that hold the game's singletons.</summary>
@@ -76,19 +77,7 @@ public static partial class Scene
 
 		Root = EngineLoop.CreateSceneObject("UI Root", null);
 		Pages = Root.transform.FindChild("Camera/Pages");
-		foreach (string[] row in pageTable)
-		{
-			GameObject page = Pages.FindChild(row[0]).gameObject;
-			page.SetActive(false);
-		}
-		foreach (string[] row in pageTable)
-		{
-			GameObject page = Pages.FindChild(row[0]).gameObject;
-			for (int i = 1; i < row.Length; i++)
-			{
-				Attach(page, row[i]);
-			}
-		}
+		Place(pageTable);
 		foreach (string[] row in messageTable)
 		{
 			UIButtonMessage message = Pages.FindChild(row[0]).gameObject.AddComponent<UIButtonMessage>();
@@ -104,6 +93,23 @@ public static partial class Scene
 		BuildRewards();
 		BuildChampionship();
 		Attach(Root, "UISwitcher");
+	}
+
+	/// <summary>Objects under Camera/Pages (path, then scripts): all made inactive first, then their scripts attached, so none wakes before it is shown.</summary>
+	static void Place(string[][] table)
+	{
+		foreach (string[] row in table)
+		{
+			Pages.FindChild(row[0]).gameObject.SetActive(false);
+		}
+		foreach (string[] row in table)
+		{
+			GameObject go = Pages.FindChild(row[0]).gameObject;
+			for (int i = 1; i < row.Length; i++)
+			{
+				Attach(go, row[i]);
+			}
+		}
 	}
 
 	public static void Stop()

@@ -7,8 +7,8 @@ public static partial class Scene
 	static readonly string[][] championshipTable =
 	{
 		new[] { "Page3ShowPage/Championship", "GameChampionship" },
-		new[] { "Page3ShowPage/Championship/PanelShort", "" },
-		new[] { "Page3ShowPage/Championship/PanelLong", "" },
+		new[] { "Page3ShowPage/Championship/PanelShort" },
+		new[] { "Page3ShowPage/Championship/PanelLong" },
 		new[] { "Page3ShowPage/Championship/Win2Rename", "Rename" },
 		new[] { "Page3ShowPage/Championship/Win3CompetitionSelect", "CompetitionSelect" },
 		new[] { "Page3ShowPage/Championship/Win4MototJudgment", "MotoJudgment" },
@@ -18,8 +18,8 @@ public static partial class Scene
 		new[] { "Page3ShowPage/Championship/Win8BeginGame", "BeginChampsGame" },
 		new[] { "Page3ShowPage/Championship/TimeWaitRank", "TimeWaitRank" },
 		new[] { "Page3ShowPage/Championship/RandomPlayer", "RandomPlayer" },
-		new[] { "Page3ShowPage/Championship/Win9SuccessHint", "" },
-		new[] { "Page3ShowPage/Championship/Win10FailedHint", "" },
+		new[] { "Page3ShowPage/Championship/Win9SuccessHint" },
+		new[] { "Page3ShowPage/Championship/Win10FailedHint" },
 		new[] { "Page3ShowPage/RankingView", "PageRankingView" },
 		new[] { "ChampionshipGameOver/GameOver/CompWait", "ChampionGameWaitTime" },
 		new[] { "ChampionshipGameOver/GameOver/CompSuccess", "ChampionGameSuccess" },
@@ -86,14 +86,6 @@ public static partial class Scene
 		{
 			Pages.FindChild(path).gameObject.SetActive(false);
 		}
-		foreach (string[] row in championshipTable)
-		{
-			GameObject go = Pages.FindChild(row[0]).gameObject;
-			go.SetActive(false);
-			if (row[1].Length > 0)
-			{
-				Attach(go, row[1]);
-			}
-		}
+		Place(championshipTable);
 	}
 }

@@ -68,10 +68,6 @@ public static partial class Scene
 		EngineLoop.AnimationEvents["LevelViewFade"] = new List<KeyValuePair<float, string>> { new KeyValuePair<float, string>(1f, "CloseAnimation") };
 		Component map = Pages.FindChild("Page4LevelPage").GetComponent(game.GetType("Page4LevelPage"));
 		map.GetType().GetField("levelView").SetValue(map, view.transform);
-
-		UIButtonMessage firstBuy = Pages.FindChild("Page18StorePage/FirstBuy").gameObject.AddComponent<UIButtonMessage>();
-		firstBuy.target = Pages.FindChild("Page18StorePage").gameObject;
-		firstBuy.functionName = "ShowFirstBuy";
 	}
 
 	static void PrefabGarage(GameObject go, string path)
