@@ -12,8 +12,6 @@ namespace UnityEngine
 
         /// <summary>Called for each new placeholder before it is returned: "Resources/&lt;path&gt;", "field:&lt;Owner&gt;.&lt;field&gt;" or the transform path.</summary>
         public static Action<GameObject, string> PlaceholderCreated;
-        /// <summary>(element type, owner, field name) -> number of blank elements of an inspector array field (default 0).</summary>
-        public static Func<Type, MonoBehaviour, string, int> ArrayFieldSize;
         /// <summary>Placeholder kind for Resources.Load(path) without a type (default GameObject).</summary>
         public static Func<string, Type> ResourceKind;
         /// <summary>Clip or state name -> (time in s, function name) animation events.</summary>
@@ -138,8 +136,6 @@ namespace UnityEngine
         public static void ReleaseKey(KeyCode k) { Input.Release(k); }
         public static void SetAxis(string name, float v) { Input.SetAxis(name, v); }
         /// <summary>Fingers held on the screen from the next frame on (Input.touchCount).</summary>
-        public static void SetTouches(int count) { Input.SetTouches(count); }
-        public static void SetAcceleration(Vector3 a) { Input.acceleration = a; }
         /// <summary>Next OnGUI pass: a GUI.Button whose rect holds (x, y) (GUI coordinates, top-left origin) answers true once;
         /// also a mouse click / touch at that point for that frame.</summary>
         public static void Tap(float x, float y) { GUI.SetTap(x, y); Input.Tap(x, y); }
@@ -648,13 +644,7 @@ namespace UnityEngine
                         string path = "field:" + owner + "." + f.Name;
                         if (ft.IsArray)
                         {
-                            Type et = ft.GetElementType();
-                            if (!Fillable(et)) continue;
-                            int n = ArrayFieldSize != null ? ArrayFieldSize(et, mb, f.Name) : 0;
-                            if (n < 0) n = 0;
-                            Array arr = Array.CreateInstance(et, n);
-                            for (int i = 0; i < n; i++) arr.SetValue(MakeBlank(et, f.Name + i, path + "[" + i + "]", depth, asset), i);
-                            f.SetValue(mb, arr);
+                            if (Fillable(ft.GetElementType())) f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
                         }
                         else if (Fillable(ft)) f.SetValue(mb, MakeBlank(ft, f.Name, path, depth, asset));
                         else if (ft == typeof(GUIStyle)) f.SetValue(mb, GUIStyle.Blank(f.Name));

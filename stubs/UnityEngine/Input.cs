@@ -10,7 +10,7 @@ namespace UnityEngine
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319,
     }
 
-    /// <summary>Fed by the host through EngineLoop: PressKey/HoldKey/ReleaseKey, SetAxis, SetTouches, SetAcceleration, Tap.</summary>
+    /// <summary>Fed by the host through EngineLoop: PressKey/HoldKey/ReleaseKey, SetAxis, Tap.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
@@ -21,10 +21,10 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_pendRelease = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_releaseAtEnd = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
-        static int s_touches, s_tapTouches;
+        static int s_tapTouches;
         static bool s_tapPending, s_mouseDown;
 
-        public static Vector3 acceleration { get; internal set; }
+        public static Vector3 acceleration { get { return Vector3.zero; } }
 
         public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
@@ -39,7 +39,7 @@ namespace UnityEngine
             return 0;
         }
 
-        public static int touchCount { get { return s_touches + s_tapTouches; } }
+        public static int touchCount { get { return s_tapTouches; } }
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_mouseDown; }
 
@@ -48,7 +48,6 @@ namespace UnityEngine
         internal static void Hold(KeyCode k) { s_pendHold.Add(k); }
         internal static void Release(KeyCode k) { s_pendRelease.Add(k); }
         internal static void SetAxis(string name, float v) { s_axes[name] = v; }
-        internal static void SetTouches(int n) { s_touches = n < 0 ? 0 : n; }
         internal static void Tap(float x, float y) { s_tapPending = true; }
 
         internal static void BeginFrame()
@@ -85,8 +84,7 @@ namespace UnityEngine
         {
             s_held.Clear(); s_down.Clear(); s_up.Clear(); s_pendPress.Clear(); s_pendHold.Clear(); s_pendRelease.Clear();
             s_releaseAtEnd.Clear(); s_axes.Clear();
-            s_touches = 0; s_tapTouches = 0; s_tapPending = false; s_mouseDown = false;
-            acceleration = Vector3.zero;
+            s_tapTouches = 0; s_tapPending = false; s_mouseDown = false;
         }
     }
 
