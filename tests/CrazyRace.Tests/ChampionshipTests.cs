@@ -14,7 +14,7 @@ public class ChampionshipTests
 	{
 		Game game = new Game();
 		errors.Clear();
-		EngineLoop.ExceptionSink = errors.Add;
+		EngineLoop.ExceptionSink = Game.Collect(errors);
 		PlayerGameStatusSys.SetInt("FingerConduct", 12);
 		GameConfig.Products.GoldCount = gold;
 		GameConfig.Motos[0].Unlocked = true;
@@ -114,7 +114,7 @@ public class ChampionshipTests
 		Assert.Equal("Rider_7", PlayerGameStatusSys.GetString("PersonName", ""));
 		int avatar = PlayerGameStatusSys.GetInt("PersonIndex", -1);
 		Assert.True(Scene.Lookup(C + "Win2Rename/Ico/Ico/ico" + avatar).activeSelf);
-		Assert.Empty(errors.Where(e => !e.StackTrace.Contains("CameraControl.LateUpdate")));
+		Assert.Empty(errors);
 	}
 
 	[Fact]
@@ -142,7 +142,7 @@ public class ChampionshipTests
 		Assert.Equal(0, GameConfig.Products.GoldCount);
 		Assert.Equal(1, GameConfig.Scenes.CurrentIndex);
 		Assert.True(Open("RandomPlayer"));
-		Assert.Empty(errors.Where(e => !e.StackTrace.Contains("CameraControl.LateUpdate")));
+		Assert.Empty(errors);
 	}
 
 	[Fact]
@@ -203,7 +203,7 @@ public class ChampionshipTests
 		game.Do("click " + C + "PanelLong/btnClose", "click Page3ShowPage/ChampionButton", "click " + C + "Win3CompetitionSelect/Petition1");
 		Assert.True(Open("Win5GameCome"));
 		Assert.Equal(gold + 30000, GameConfig.Products.GoldCount);
-		Assert.Empty(errors.Where(e => !e.StackTrace.Contains("CameraControl.LateUpdate")));
+		Assert.Empty(errors);
 	}
 
 	[Fact]
@@ -247,7 +247,7 @@ public class ChampionshipTests
 		Assert.Equal(gold + Config.GoldByPlaying, GameConfig.Products.GoldCount);
 		Assert.Equal(30, GameConfig.Products.EmeraldCount);
 		Assert.Equal("30", Label("ChampionshipGameOver/GameOver/CompSuccess/LbInfoShow/LbAward"));
-		Assert.Empty(errors.Where(e => !e.StackTrace.Contains("CameraControl.LateUpdate")));
+		Assert.Empty(errors);
 	}
 
 	[Fact]
@@ -272,6 +272,6 @@ public class ChampionshipTests
 		Assert.Contains("NameLabel: Rider_7", me);
 		Assert.Contains("ScoreLabel: 15000", me);
 		Assert.Contains("NumberLabel: ", me);
-		Assert.Empty(errors.Where(e => !e.StackTrace.Contains("CameraControl.LateUpdate")));
+		Assert.Empty(errors);
 	}
 }

@@ -81,7 +81,7 @@ public class RaceTests
 
 	void NoErrors()
 	{
-		Assert.Empty(errors.Where(e => !e.StackTrace.Contains("CameraControl.LateUpdate")).Select(e => e.ToString()));
+		Assert.Empty(errors.Select(e => e.ToString()));
 	}
 
 	[Fact]
