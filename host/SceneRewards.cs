@@ -1,4 +1,5 @@
 // The scene's part for area H (reward window): objects, scripts, tags and colliders the scene and prefabs held.
+using System.IO;
 using UnityEngine;
 
 public static partial class Scene
@@ -28,10 +29,8 @@ public static partial class Scene
 
 	static void BuildRewards()
 	{
-		if (exchangeServer == null)
-		{
-			exchangeServer = ExchangeServer.Start();
-		}
+		StopRewards();
+		exchangeServer = ExchangeServer.Start(Path.Combine(Application.persistentDataPath, "exchange-redeemed.txt"));
 		GameExchange.URLConvert = exchangeServer.BaseUrl;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 

@@ -11,7 +11,7 @@ using System.Threading;
 /// POST/GET {BaseUrl}/exchange with fields method (1 = query, 2 = confirm), appId, deviceId, code.
 /// Query of a valid unused code answers {"code":"..","appId":"..","deviceId":"..","status":"0","method":"1","goods":"G-E-N-I-M"}
 /// (the sixth comma field is the one GameExchange.JsonParse reads); anything else answers ERROR.
-/// Confirm records the redemption (once: for everybody, device: for that device) and answers OK.
+/// Confirm records the redemption (once: for everybody, device: for that device), also in the redeemed file, and answers OK.
 /// </summary>
 public class ExchangeServer
 {
@@ -29,6 +29,7 @@ public class ExchangeServer
     private readonly Dictionary<string, Entry> codes = new Dictionary<string, Entry>();
     private readonly object gate = new object();
     private Thread thread;
+    private string redeemedPath;
 
     /// <summary>e.g. http://127.0.0.1:54321 (no trailing slash)</summary>
     public string BaseUrl { get; private set; }
@@ -42,12 +43,8 @@ public class ExchangeServer
         BaseUrl = baseUrl;
     }
 
-    public static ExchangeServer Start()
-    {
-        return Start(CodesPath);
-    }
-
-    public static ExchangeServer Start(string codesPath)
+    /// <summary>Starts on a free port; redemptions are kept in redeemedPath (a line "code TAB device" each) and read back from it.</summary>
+    public static ExchangeServer Start(string redeemedPath)
     {
         Exception last = null;
         for (int attempt = 0; attempt < 10; attempt++)
@@ -67,7 +64,20 @@ public class ExchangeServer
                 continue;
             }
             ExchangeServer s = new ExchangeServer(l, baseUrl);
-            s.LoadCodes(codesPath);
+            s.LoadCodes(CodesPath);
+            s.redeemedPath = redeemedPath;
+            if (File.Exists(redeemedPath))
+            {
+                foreach (string line in File.ReadAllLines(redeemedPath))
+                {
+                    string[] f = line.Split('\t');
+                    Entry e;
+                    if (f.Length == 2 && s.codes.TryGetValue(f[0], out e))
+                    {
+                        Redeem(e, f[1]);
+                    }
+                }
+            }
             s.thread = new Thread(s.Serve);
             s.thread.IsBackground = true;
             s.thread.Name = "ExchangeServer";
@@ -181,14 +191,8 @@ public class ExchangeServer
                 {
                     if (method == "2")
                     {
-                        if (e.Limit == "once")
-                        {
-                            e.Used = true;
-                        }
-                        else if (e.Limit == "device")
-                        {
-                            e.Devices.Add(device);
-                        }
+                        Redeem(e, device);
+                        File.AppendAllText(redeemedPath, code + "\t" + device + "\n");
                         reply = "OK";
                     }
                     else if (method == "1")
@@ -201,6 +205,18 @@ public class ExchangeServer
             }
         }
         return reply;
+    }
+
+    private static void Redeem(Entry e, string device)
+    {
+        if (e.Limit == "once")
+        {
+            e.Used = true;
+        }
+        else if (e.Limit == "device")
+        {
+            e.Devices.Add(device);
+        }
     }
 
     private static bool Available(Entry e, string device)

@@ -37,9 +37,10 @@ public class Game
 		return e => { if (e.StackTrace == null || !e.StackTrace.Contains("CameraControl.LateUpdate")) errors.Add(e); };
 	}
 
-	/// <summary>A second start on the same save, as the player's next launch.</summary>
+	/// <summary>The end of this start and a second one on the same save, as the player's next launch.</summary>
 	public Game Restart()
 	{
+		host.Stop();
 		return new Game(DataPath);
 	}
 }

@@ -173,16 +173,33 @@ public class RewardTests
 	}
 
 	[Fact]
+	public void CodesRedeemedInOneStartAreRefusedInTheNext()
+	{
+		Game game = Start("Chinese");
+		string type = "type " + Content + "Content3/ExchangeInput ", exchange = "click " + Content + "Content3/ExchangeButton";
+		game.Do("click " + Window + "/Tab3", type + "PROPSPACK0000001", exchange, type + "CRAZYRACE2014GLD", exchange);
+		Assert.Equal(5000, GameConfig.Products.GoldCount);
+		game = game.Restart();
+		game.Do("language Chinese", "page Page3ShowPage", "click Page3ShowPage/RewardButton", "click " + Window + "/Tab3");
+		foreach (string code in new[] { "PROPSPACK0000001", "CRAZYRACE2014GLD" })
+		{
+			game.Do(type + code, exchange);
+			Assert.Contains("ResultLabel: 兑换码无效或已被使用", game.Do("show " + Content + "Content3"));
+		}
+		Assert.Empty(errors);
+	}
+
+	[Fact]
 	public void TabsSwitchTheContentAndTheBadgesCountWhatIsLeftToClaim()
 	{
 		Game game = Start("English");
 		Assert.False(Scene.Lookup(Window + "/Tab2").activeSelf);
 		Assert.False(Scene.Lookup(Window + "/Tab3").activeSelf);
-		Assert.Contains("RewardButton/Prompt/Label: 3", game.Do("show Page3ShowPage"));
+		Assert.Contains("RewardButton/Prompt/Label: 2", game.Do("show Page3ShowPage"));
 		Assert.Contains("Tab1/Prompt/Label: 1", game.Do("show " + Window));
 
 		game.Do(Receive, "frames 60");
-		Assert.Contains("RewardButton/Prompt/Label: 2", game.Do("show Page3ShowPage"));
+		Assert.Contains("RewardButton/Prompt/Label: 1", game.Do("show Page3ShowPage"));
 		Assert.False(Scene.Lookup(Window + "/Tab1/Prompt").activeSelf);
 
 		game.Do("click " + Window + "/Tab4");
@@ -190,10 +207,25 @@ public class RewardTests
 		Assert.False(Scene.Lookup(Content + "Content1").activeSelf);
 		game.Do(Spin, "click " + Window + "/Tab1");
 		Assert.True(Scene.Lookup(Content + "Content1").activeSelf);
-		Assert.Contains("RewardButton/Prompt/Label: 1", game.Do("show Page3ShowPage"));
+		Assert.False(Scene.Lookup("Page3ShowPage/RewardButton/Prompt").activeSelf);
 
 		game.Do("click " + Window + "/Background/Header/CloseButton");
 		Assert.False(Scene.Lookup(Window).activeSelf);
+		game = game.Restart();
+		Assert.DoesNotContain("open: " + Window, game.Do("page Page3ShowPage", "frames 60"));
+		Assert.False(Scene.Lookup("Page3ShowPage/RewardButton/Prompt").activeSelf);
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void InChineseTheBadgeCountsTheOnlineRewardsOnceTheirTableArrives()
+	{
+		Game game = new Game();
+		EngineLoop.ExceptionSink = Game.Collect(errors);
+		PlayerGameStatusSys.SetString("IsTodayAward", DateTime.Today.ToString());
+		PlayerGameStatusSys.Set("IsTodayFirstLottery", DateTime.Today);
+		game.Do("language Chinese", "page Page3ShowPage", "frames 3");
+		Assert.Contains("RewardButton/Prompt/Label: 1", game.Do("show Page3ShowPage"));
 		Assert.Empty(errors);
 	}
 }

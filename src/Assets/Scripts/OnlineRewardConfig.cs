@@ -101,6 +101,7 @@ public partial class OnlineRewardConfig
         instance.RefreshStatus();
         hasLoaded = true;
         Config.RewardDataConfig.isOnlineXmlParseCompleted = true;
+        Config.RewardDataConfig.updateRewardCount = true;
     }
 
     /// <summary>可领取的奖励数</summary>

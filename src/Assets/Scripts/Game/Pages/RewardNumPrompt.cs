@@ -17,9 +17,13 @@ public static class RewardNumPrompt
         return date.Date < DateTime.Today ? 1 : 0;
     }
 
-    /// <summary>可领取的在线奖励数（表还没下载时顺便去下载）</summary>
+    /// <summary>可领取的在线奖励数（表还没下载时顺便去下载）；非中文版没有在线奖励，为 0</summary>
     public static int getOnlneRewardNum()
     {
+        if (Localization.language != "Chinese")
+        {
+            return 0;
+        }
         OnlineRewardConfig config = OnlineRewardConfig.getInstance(false);
         return config != null ? config.getOnlineRewardNum() : 0;
     }
