@@ -34,21 +34,23 @@ public class Host
 		Frames(2);
 	}
 
-	/// <summary>Debug.Log lines: all of them with `log on`; else only what the billing, ad, dialler and share stand-ins would put on screen.</summary>
+	/// <summary>Debug.Log lines: all of them with `log on`; else only what the billing, ad, dialler, share and Android stand-ins would put on screen.</summary>
 	void Log(string text)
 	{
 		if (logOn)
 		{
 			output.WriteLine("log: " + text);
 		}
-		else if (text.StartsWith("Billing:") || text.StartsWith("Recommend: open") || text.StartsWith("Telephone:") || text.StartsWith("Share:"))
+		else if (text.StartsWith("Billing:") || text.StartsWith("Recommend: open") || text.StartsWith("Telephone:") || text.StartsWith("Share:") || text.StartsWith("Android:"))
 		{
 			output.WriteLine(text);
 		}
 	}
 
+	/// <summary>The end of the start: the player data is written, as Unity does when the application quits.</summary>
 	public void Stop()
 	{
+		PlayerGameStatusSys.Flush();
 		Scene.Stop();
 	}
 

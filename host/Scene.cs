@@ -45,6 +45,7 @@ public static partial class Scene
 		new[] { "TitleMenuButton/SettingPage/Control/R", "TitleMenuButton/SettingPage", "UIActive" },
 		new[] { "TitleMenuButton/SettingPage/CloseButton", "TitleMenuButton/SettingPage", "UIActive" },
 		new[] { "Page18StorePage/FirstBuy", "Page18StorePage", "ShowFirstBuy" },
+		new[] { "Page1HomePage/ButtonAbout", "Page1HomePage", "onClickButtonAbout" },
 	};
 
 	/// <summary>Scene objects outside the pages that hold the game's singletons.</summary>

@@ -58,6 +58,7 @@ public static partial class Scene
 		over.FindChild("again/hintInfo/SaveMe").GetComponent<UISprite>();
 		over.FindChild("success/hintInfo/ShareLiBao/lbPanel/Sprite").GetComponent<UISprite>();
 		over.FindChild("success/hintInfo/hintTitle/Title1").gameObject.AddComponent<SpriteReport>();
+		over.FindChild("success/hintBg/infoRightBg").gameObject.AddComponent<NewRecordReport>();
 		for (int i = 1; i <= 3; i++)
 		{
 			Transform box = over.FindChild("success/hintInfo/boxAward/box" + i);
@@ -129,5 +130,14 @@ public class SpriteReport : MonoBehaviour
 			shown = name;
 			Host.Current.Print("sprite: " + gameObject.name + " " + name);
 		}
+	}
+}
+
+/// <summary>The win panel's new-record mark: prints when it shows.</summary>
+public class NewRecordReport : MonoBehaviour
+{
+	void OnEnable()
+	{
+		Host.Current.Print("mark: new record");
 	}
 }

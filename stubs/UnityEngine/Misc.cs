@@ -98,11 +98,11 @@ namespace UnityEngine
         public void Dispose() { }
     }
 
-    /// <summary>Android bridge: does nothing off Android.</summary>
+    /// <summary>Android bridge: logs each method the game calls on a Java object (the activity's about dialog, banner).</summary>
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
+        public void Call(string methodName, params object[] args) { Debug.Log("Android: " + methodName); }
         public T GetStatic<T>(string fieldName)
         {
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");

@@ -29,7 +29,7 @@ public class DataTests
 
 		game.Restart();
 		Assert.Equal("YES", PlayerGameStatusSys.GetString("IsNewbiePacks"));
-		Assert.Equal(11000, GameConfig.Products.GoldCount);
+		Assert.Equal(500, GameConfig.Products.GoldCount);
 	}
 
 	[Fact]
@@ -78,7 +78,6 @@ public class DataTests
 		GameConfig.Levels[0].Ranking = 1;
 		GameConfig.Products.GoldCount = 1234;
 		PlayerGameStatusSys.Set("GoldPlayStartTime", new[] { new System.DateTime(2026, 1, 2, 3, 4, 5) });
-		PlayerGameStatusSys.Flush();
 
 		game.Restart();
 		Assert.True(GameConfig.Motos[0].Unlocked);

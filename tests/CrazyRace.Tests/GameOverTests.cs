@@ -226,6 +226,7 @@ public class GameOverTests
 			Assert.Contains("sprite: Title1 win_cup" + (cups[i] + 1), output);
 			Assert.Equal(boxes[i], string.Join(", ", new[] { 1, 2, 3 }.Where(b => Scene.Lookup(Over + "success/hintInfo/boxAward/box" + b).activeSelf)
 				.Select(b => "box" + b + ": " + Label(shown, "box" + b + "/Label"))));
+			Assert.Equal(cups[i] < ranking, Scene.Lookup(Over + "success/hintBg/infoRightBg").activeSelf);
 			best = cups[i] < ranking ? (int)Config.currentPlayTime : best;
 			ranking = System.Math.Min(ranking, cups[i]);
 			Assert.Equal(ranking, level.Ranking);

@@ -61,5 +61,6 @@ public class ShellTests
 
 		string log = game.Do("log on", ButtonTap(game, "recommendCorner"));
 		Assert.Contains("Recommend: open", log);
+		Assert.Contains("Android: showAboutDialog", game.Do("click Page1HomePage/ButtonAbout"));
 	}
 }

@@ -68,6 +68,7 @@ public class Page7GameOver : UIPageBase {
 
     public static void SaveRanking(int modeData, int ranking, bool isThan)
     {
+        NewRecord.SetActive(false);
         if (GameConfig.Levels.Current.Ranking >= ranking)
         {
             GameConfig.Levels.Current.Ranking = ranking;
