@@ -115,6 +115,10 @@ public class Host
 				EngineLoop.SetAxis(words[1], float.Parse(words[2], CultureInfo.InvariantCulture));
 				Frames(1);
 				break;
+			case "tilt":
+				EngineLoop.Tilt(float.Parse(arg, CultureInfo.InvariantCulture));
+				Frames(1);
+				break;
 			case "tap":
 				EngineLoop.Tap(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 				Frames(1);

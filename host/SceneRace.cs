@@ -273,6 +273,7 @@ public static partial class Scene
 		{
 			go.tag = GameObjectTagName.BossBoom.ToString();
 			Box(go, Vector3.zero, new Vector3(1f, 2f, 1f), true);
+			go.AddComponent<Detonator>();
 		}
 	}
 

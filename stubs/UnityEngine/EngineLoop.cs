@@ -135,7 +135,8 @@ namespace UnityEngine
         public static void HoldKey(KeyCode k) { Input.Hold(k); }
         public static void ReleaseKey(KeyCode k) { Input.Release(k); }
         public static void SetAxis(string name, float v) { Input.SetAxis(name, v); }
-        /// <summary>Fingers held on the screen from the next frame on (Input.touchCount).</summary>
+        /// <summary>Tilts the device sideways: Input.acceleration.x until the next Tilt.</summary>
+        public static void Tilt(float x) { Input.acceleration = new Vector3(x, 0, 0); }
         /// <summary>Next OnGUI pass: a GUI.Button whose rect holds (x, y) (GUI coordinates, top-left origin) answers true once;
         /// also a mouse click / touch at that point for that frame.</summary>
         public static void Tap(float x, float y) { GUI.SetTap(x, y); Input.Tap(x, y); }

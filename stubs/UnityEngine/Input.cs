@@ -10,7 +10,7 @@ namespace UnityEngine
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319,
     }
 
-    /// <summary>Fed by the host through EngineLoop: PressKey/HoldKey/ReleaseKey, SetAxis, Tap.</summary>
+    /// <summary>Fed by the host through EngineLoop: PressKey/HoldKey/ReleaseKey, SetAxis, Tap, Tilt.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
@@ -24,7 +24,8 @@ namespace UnityEngine
         static int s_tapTouches;
         static bool s_tapPending, s_mouseDown;
 
-        public static Vector3 acceleration { get { return Vector3.zero; } }
+        /// <summary>The device's tilt, set by the host until it sets another.</summary>
+        public static Vector3 acceleration { get; internal set; }
 
         public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
@@ -85,6 +86,7 @@ namespace UnityEngine
             s_held.Clear(); s_down.Clear(); s_up.Clear(); s_pendPress.Clear(); s_pendHold.Clear(); s_pendRelease.Clear();
             s_releaseAtEnd.Clear(); s_axes.Clear();
             s_tapTouches = 0; s_tapPending = false; s_mouseDown = false;
+            acceleration = Vector3.zero;
         }
     }
 

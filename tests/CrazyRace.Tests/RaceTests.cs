@@ -111,6 +111,9 @@ public class RaceTests
 		Assert.Equal(min, Moto.GetCurrentSpeed(), 2);
 		game.Do("axis Horizontal 0.3", "frames 20", "axis Horizontal 0");
 		Assert.True(At.x > 0.5f);
+		float right = At.x;
+		game.Do("tilt -0.3", "frames 20", "tilt 0");
+		Assert.True(At.x < right - 0.5f);
 
 		game.Do("click Page17MainPage/MainInfo/Switchover");
 		Assert.True(Config.isJoystick);
@@ -329,6 +332,19 @@ public class RaceTests
 		Assert.Contains("MainInfo/PlayHint/BgInfo/LbPlayHint: Ride [ffffff]1500[-] m, no time limit", game.Do("show Page17MainPage"));
 		game.Do("click Page17MainPage/MainInfo/PlayHint/BgInfo/ImgBtnClose");
 		Assert.False(Scene.Lookup("Page17MainPage/MainInfo/PlayHint/BgInfo").activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void TheCloseOvertakeHintHoldsTheRaceUntilItIsClosed()
+	{
+		Game game = Race(4);
+		game.Do("hold W", "frames 250");
+		Assert.True(Scene.Lookup("Page17MainPage/MainInfo/PlayHint/PerfectOverCar").activeSelf);
+		Assert.Equal(0f, Config.currentPlayDistance);
+		Assert.Equal(0f, Config.currentPlayScore);
+		game.Do("click Page17MainPage/MainInfo/PlayHint/BgInfo/ImgBtnClose", "frames 250");
+		Assert.True(Config.currentPlayDistance > 0);
 		NoErrors();
 	}
 

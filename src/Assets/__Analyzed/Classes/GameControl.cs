@@ -48,6 +48,8 @@ public static class GameControl
         TaskSystem.isCreate = true;
         ComponentFactory.Get<TaskSystem>().StartTask();
         isRacing = true;
+        Time.timeScale = 1;
+        AudioListener.pause = false;
 
         GameObject page = UISwitcher.GetPage(UIPageName.Page17MainPage);
         if (page.activeSelf)
@@ -61,9 +63,6 @@ public static class GameControl
             UISwitcher.SwitchPage(UIPageName.Page17MainPage);
         }
         ComponentFactory.Get<Page17MainPage>().Reset();
-
-        Time.timeScale = 1;
-        AudioListener.pause = false;
     }
 
     public static void Accident()
