@@ -24,8 +24,6 @@ public class Host
 		this.output = output;
 	}
 
-	public TextWriter Output { get { return output; } }
-
 	public void Start()
 	{
 		Current = this;

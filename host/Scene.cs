@@ -151,15 +151,10 @@ public static partial class Scene
 		PrefabRace(go, path);
 	}
 
-	/// <summary>Attaches a game script by name, as the scene did; a script not in the build yet is left out.</summary>
+	/// <summary>Attaches a game script by name, as the scene did.</summary>
 	public static Component Attach(GameObject go, string script)
 	{
-		Type type = game.GetType(script);
-		if (type == null)
-		{
-			return null;
-		}
-		return EngineLoop.AttachScript(go, type);
+		return EngineLoop.AttachScript(go, game.GetType(script, true));
 	}
 
 	/// <summary>Points an inspector field of the named script on the object at what the scene had there.</summary>

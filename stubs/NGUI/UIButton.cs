@@ -3,23 +3,11 @@ using UnityEngine;
 
 public class UIButton : UIButtonColor
 {
-	string mNormalSprite;
-
-	/// <summary>Sprite shown in the normal state; setting it also sets the UISprite on this object.</summary>
+	/// <summary>Sprite shown in the normal state; setting it sets the UISprite on this object.</summary>
 	public string normalSprite
 	{
-		get
-		{
-			if (mNormalSprite == null)
-			{
-				UISprite sp = GetComponent<UISprite>();
-				mNormalSprite = sp != null ? sp.spriteName : "";
-			}
-			return mNormalSprite;
-		}
 		set
 		{
-			mNormalSprite = value;
 			UISprite sp = GetComponent<UISprite>();
 			if (sp != null) sp.spriteName = value;
 		}

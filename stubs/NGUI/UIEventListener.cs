@@ -15,9 +15,4 @@ public class UIEventListener : MonoBehaviour
 		if (listener == null) listener = go.AddComponent<UIEventListener>();
 		return listener;
 	}
-
-	void OnClick()
-	{
-		if (onClick != null) onClick(gameObject);
-	}
 }

@@ -18,14 +18,9 @@ public class UISprite : UIBasicSprite
 		set { mSpriteName = value; }
 	}
 
-	/// <summary>
-	/// The atlas entry of the current sprite. Without an atlas (or without that entry)
-	/// the entry is made from the sprite name and the widget's size.
-	/// </summary>
+	/// <summary>The atlas entry of the current sprite: its name and the widget's size.</summary>
 	public UISpriteData GetAtlasSprite()
 	{
-		UISpriteData sd = mAtlas != null ? mAtlas.GetSprite(mSpriteName) : null;
-		if (sd == null) sd = new UISpriteData(mSpriteName, mWidth, mHeight);
-		return sd;
+		return new UISpriteData(mSpriteName, mWidth, mHeight);
 	}
 }

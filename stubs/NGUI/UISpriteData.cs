@@ -8,10 +8,6 @@ public class UISpriteData
 	public int width = 0;
 	public int height = 0;
 
-	public UISpriteData()
-	{
-	}
-
 	public UISpriteData(string name, int width, int height)
 	{
 		this.name = name;

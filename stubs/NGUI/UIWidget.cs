@@ -1,7 +1,7 @@
 // Replacement of the NGUI 3 plug-in: UIWidget, a UI element with a colour and a size in pixels.
 using UnityEngine;
 
-public class UIWidget : UIRect
+public class UIWidget : MonoBehaviour
 {
 	public enum AspectRatioSource
 	{
@@ -28,7 +28,8 @@ public class UIWidget : UIRect
 		set { mColor = value; }
 	}
 
-	public override float alpha
+	/// <summary>Opacity of the widget, 0..1.</summary>
+	public float alpha
 	{
 		get { return mColor.a; }
 		set { Color c = mColor; c.a = value; mColor = c; }

@@ -34,9 +34,6 @@ public class ExchangeServer
     /// <summary>e.g. http://127.0.0.1:54321 (no trailing slash)</summary>
     public string BaseUrl { get; private set; }
 
-    /// <summary>Requests answered so far (method, code, reply).</summary>
-    public List<string> Log = new List<string>();
-
     private ExchangeServer(HttpListener listener, string baseUrl)
     {
         this.listener = listener;
@@ -201,7 +198,6 @@ public class ExchangeServer
                             + Clean(device) + "\",\"status\":\"0\",\"method\":\"1\",\"goods\":\"" + e.Goods + "\"}";
                     }
                 }
-                Log.Add(method + " " + code + " -> " + reply);
             }
         }
         return reply;

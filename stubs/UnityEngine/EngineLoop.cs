@@ -16,7 +16,7 @@ namespace UnityEngine
         public static Func<string, Type> ResourceKind;
         /// <summary>Clip or state name -> (time in s, function name) animation events.</summary>
         public static Dictionary<string, List<KeyValuePair<float, string>>> AnimationEvents = new Dictionary<string, List<KeyValuePair<float, string>>>();
-        /// <summary>Real data for Resources.Load: &lt;root&gt;/&lt;path&gt;.txt|.xml|.bytes|.json.</summary>
+        /// <summary>Real data for Resources.Load: &lt;root&gt;/&lt;path&gt;.txt.</summary>
         public static string ResourcesRoot = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
         /// <summary>Debug.Log/LogWarning/LogError text and script exceptions (default: discard).</summary>
         public static Action<string> LogSink;
@@ -82,7 +82,6 @@ namespace UnityEngine
             s_time += dt;
             Time.deltaTime = (float)dt;
             Time.unscaledDeltaTime = StepSeconds;
-            Time.fixedDeltaTime = StepSeconds;
             Input.BeginFrame();
             GUI.BeginFrame();
 

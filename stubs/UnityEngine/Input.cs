@@ -5,9 +5,9 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
+        None = 0, Escape = 27,
         A = 97, D = 100, S = 115, W = 119,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319,
+        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
     }
 
     /// <summary>Fed by the host through EngineLoop: PressKey/HoldKey/ReleaseKey, SetAxis, Tap, Tilt.</summary>
@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_pendPress = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_pendHold = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_pendRelease = new HashSet<KeyCode>();
@@ -54,7 +53,7 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             foreach (KeyCode k in s_pendRelease)
-                if (s_held.Remove(k)) s_up.Add(k);
+                s_held.Remove(k);
             foreach (KeyCode k in s_pendHold)
                 if (s_held.Add(k)) s_down.Add(k);
             foreach (KeyCode k in s_pendPress)
@@ -74,7 +73,6 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             s_down.Clear();
-            s_up.Clear();
             foreach (KeyCode k in s_releaseAtEnd) s_held.Remove(k);
             s_releaseAtEnd.Clear();
             s_mouseDown = false;
@@ -83,7 +81,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            s_held.Clear(); s_down.Clear(); s_up.Clear(); s_pendPress.Clear(); s_pendHold.Clear(); s_pendRelease.Clear();
+            s_held.Clear(); s_down.Clear(); s_pendPress.Clear(); s_pendHold.Clear(); s_pendRelease.Clear();
             s_releaseAtEnd.Clear(); s_axes.Clear();
             s_tapTouches = 0; s_tapPending = false; s_mouseDown = false;
             acceleration = Vector3.zero;
@@ -99,7 +97,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         /// <summary>Frame-driven like unscaledTime, so runs are repeatable.</summary>
         public static float realtimeSinceStartup { get { return (float)EngineLoop.s_unscaledTime; } }
-        public static float fixedDeltaTime { get; set; } = EngineLoop.StepSeconds;
 
         static float s_timeScale = 1f;
         public static float timeScale

@@ -61,13 +61,12 @@ namespace UnityEngine
     }
 
     /// <summary>A real HTTP request (GET, or POST of a form) run in the background; isDone turns true when it ends.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient s_http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly string m_url;
         volatile bool m_done;
         string m_text = string.Empty, m_error;
-        byte[] m_bytes = new byte[0];
 
         public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
@@ -80,9 +79,7 @@ namespace UnityEngine
                     HttpResponseMessage resp = form == null
                         ? await s_http.GetAsync(url)
                         : await s_http.PostAsync(url, new FormUrlEncodedContent(form.m_fields));
-                    byte[] data = await resp.Content.ReadAsByteArrayAsync();
-                    m_bytes = data;
-                    m_text = System.Text.Encoding.UTF8.GetString(data);
+                    m_text = System.Text.Encoding.UTF8.GetString(await resp.Content.ReadAsByteArrayAsync());
                     if (!resp.IsSuccessStatusCode) m_error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
                 catch (Exception e) { m_error = e.Message; }
@@ -93,13 +90,11 @@ namespace UnityEngine
         public string url { get { return m_url; } }
         public bool isDone { get { return m_done; } }
         public string text { get { return m_done ? m_text : string.Empty; } }
-        public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
         public string error { get { return m_done ? m_error : null; } }
-        public void Dispose() { }
     }
 
     /// <summary>Android bridge: logs each method the game calls on a Java object (the activity's about dialog, banner).</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { Debug.Log("Android: " + methodName); }
@@ -108,7 +103,6 @@ namespace UnityEngine
             if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject("java.lang.Object");
             return default(T);
         }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -8,15 +8,12 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         internal string m_text = string.Empty;
-        internal byte[] m_bytes = new byte[0];
         public string text { get { return m_text; } }
-        public byte[] bytes { get { return m_bytes; } }
     }
 
     public static class Resources
     {
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
-        static readonly string[] s_exts = { ".txt", ".xml", ".bytes", ".json" };
 
         public static Object Load(string path) { return Load(path, null); }
 
@@ -37,18 +34,13 @@ namespace UnityEngine
             if (type == null || type == typeof(TextAsset) || type == typeof(Object))
             {
                 string root = EngineLoop.ResourcesRoot;
-                if (!string.IsNullOrEmpty(root))
-                    foreach (string ext in s_exts)
-                    {
-                        string file = Path.Combine(root, path + ext);
-                        if (File.Exists(file))
-                        {
-                            byte[] data = File.ReadAllBytes(file);
-                            TextAsset ta = new TextAsset { m_bytes = data, m_text = DecodeText(data) };
-                            ta.name = LastSegment(path);
-                            return ta;
-                        }
-                    }
+                string file = Path.Combine(root ?? string.Empty, path + ".txt");
+                if (!string.IsNullOrEmpty(root) && File.Exists(file))
+                {
+                    TextAsset ta = new TextAsset { m_text = File.ReadAllText(file) };
+                    ta.name = LastSegment(path);
+                    return ta;
+                }
             }
             if (type == null || type == typeof(Object))
                 type = (EngineLoop.ResourceKind != null ? EngineLoop.ResourceKind(path) : null) ?? typeof(GameObject);
@@ -64,11 +56,6 @@ namespace UnityEngine
             Object asset = (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             return asset;
-        }
-
-        static string DecodeText(byte[] data)
-        {
-            using (var r = new StreamReader(new MemoryStream(data), System.Text.Encoding.UTF8, true)) return r.ReadToEnd();
         }
 
         static string LastSegment(string path)

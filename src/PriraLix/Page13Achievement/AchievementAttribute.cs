@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 一项成就：条件类型、目标、奖励和状态（Config.RewardDataConfig 的 0 未达成，1 可领取，2 已领取）
 /// </summary>

@@ -155,11 +155,6 @@ public class SceneCollection
         }
     }
 
-    public SceneAttribute Current
-    {
-        get { return items[CurrentIndex]; }
-    }
-
     /// <summary>得到金杯（名次 0）的关卡数</summary>
     public int GoldCupCount
     {
@@ -275,7 +270,6 @@ public class LevelCollection
     /// <summary>设置关卡序号即设置当前场景和模式</summary>
     public int CurrentIndex
     {
-        get { return GameConfig.Scenes.CurrentIndex * GameConfig.Modes.Count + GameConfig.Modes.CurrentIndex; }
         set
         {
             GameConfig.Scenes.CurrentIndex = value / GameConfig.Modes.Count;

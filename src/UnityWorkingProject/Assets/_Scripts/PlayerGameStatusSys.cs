@@ -212,8 +212,6 @@ public static class PlayerGameStatusSys
         else if (v is int) { type = "int"; text = ((int)v).ToString(ci); }
         else if (v is float) { type = "float"; text = ((float)v).ToString("R", ci); }
         else if (v is bool) { type = "bool"; text = (bool)v ? "true" : "false"; }
-        else if (v is long) { type = "long"; text = ((long)v).ToString(ci); }
-        else if (v is double) { type = "double"; text = ((double)v).ToString("R", ci); }
         else if (v is DateTime) { type = "DateTime"; text = EncodeDate((DateTime)v); }
         else if (v is DateTime[])
         {
@@ -243,8 +241,6 @@ public static class PlayerGameStatusSys
                 case "int": v = int.Parse(text, ci); break;
                 case "float": v = float.Parse(text, ci); break;
                 case "bool": v = text == "true"; break;
-                case "long": v = long.Parse(text, ci); break;
-                case "double": v = double.Parse(text, ci); break;
                 case "DateTime": v = DecodeDate(text); break;
                 case "DateTime[]":
                     if (text.Length == 0)

@@ -7,19 +7,11 @@ public class PlayerInfo
     public int ImageIndex;
     public bool IsMyself;
 
-    private float score;
-    private bool playing = true;
+    public virtual float Score { get; set; }
 
-    public virtual float Score
-    {
-        get { return score; }
-        set { score = value; }
-    }
-
-    /// <summary>false = 已撞车出局</summary>
+    /// <summary>false = 已撞车出局（只有精英对决的对手会出局）</summary>
     public virtual bool isPlaying
     {
-        get { return playing; }
-        set { playing = value; }
+        get { return true; }
     }
 }

@@ -64,13 +64,11 @@ public static class RankingControl
         public override float Score
         {
             get { return Rate * Math.Min(Math.Max(Config.currentPlayTime, 0f), CrashTime); }
-            set { }
         }
 
         public override bool isPlaying
         {
             get { return Config.currentPlayTime < CrashTime; }
-            set { }
         }
     }
 
