@@ -29,7 +29,6 @@ public class Lodestone : MonoBehaviour
             return;
         }
         //跟上摩托的速度，再向摩托靠拢
-        Vector3 motoVelocity = moto.rigidbody != null ? moto.rigidbody.velocity : Vector3.zero;
-        transform.position = Vector3.Lerp(transform.position + motoVelocity * Time.deltaTime, moto.position, Mathf.Clamp(pull * Time.deltaTime, 0f, 1f));
+        transform.position = Vector3.Lerp(transform.position + moto.rigidbody.velocity * Time.deltaTime, moto.position, Mathf.Clamp(pull * Time.deltaTime, 0f, 1f));
     }
 }

@@ -10,11 +10,6 @@ public static class Resource
         GameObject obj = GlobalCacheSys.GetOrignalObject(key);
         if (obj == null)
         {
-            if (!object.ReferenceEquals(obj, null))
-            {
-                //缓存的原始物体已被销毁
-                GlobalCacheSys.ClearObjectByOrignalCache(key);
-            }
             obj = Resources.Load(path) as GameObject;
             if (obj != null)
             {

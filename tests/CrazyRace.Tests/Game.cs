@@ -34,7 +34,7 @@ public class Game
 	/// <summary>Collects the exceptions the frame loop logged, but CameraControl's in the menus: its LateUpdate follows the moto, and the code runs it with no moto before and after each race.</summary>
 	public static Action<Exception> Collect(List<Exception> errors)
 	{
-		return e => { if (e.StackTrace == null || !e.StackTrace.Contains("CameraControl.LateUpdate")) errors.Add(e); };
+		return e => { if (e.StackTrace == null || !e.StackTrace.Contains("CameraControl.LateUpdate") || ComponentFactory.Get<MotorAI>() != null) errors.Add(e); };
 	}
 
 	/// <summary>The end of this start and a second one on the same save, as the player's next launch.</summary>

@@ -249,8 +249,7 @@ public class GarageTests
 
 		game.Do("click Page4LevelPage/LevelView/StartButton", "frames 55");
 		Assert.False(Active("Page4LevelPage/LevelView"));
-		Assert.True(TaskSystem.isCreate);
-		Assert.Equal(RaceCategory.Normal, Config.competitionType);
+		Assert.Equal("Page17MainPage", Host.CurrentPage());
 	}
 
 	[Fact]

@@ -463,7 +463,11 @@ public class RaceTests
 		Assert.True(Config.currentBossDamage == 0, Config.isCrash + " " + Config.CurrentMode + " " + Config.finishStatus + " " + Time.timeScale + " " + Host.CurrentPage() + At + " t=" + Config.currentPlayTime);
 		Assert.Contains("MainInfo/BossHP/Text: 0%", game.Do("show Page17MainPage"));
 		Assert.Equal(1, Config.finishStatus);
-		Assert.NotNull(boss.GetComponent<CarFly>());
+		float y = boss.transform.position.y;
+		game.Do("frames 10");
+		Assert.True(boss.transform.position.y > y);
+		game.Do("frames 80");
+		Assert.True(boss == null);
 		NoErrors();
 	}
 

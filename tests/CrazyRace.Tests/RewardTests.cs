@@ -15,13 +15,15 @@ public class RewardTests
 
 	readonly List<Exception> errors = new List<Exception>();
 
-	Game Start(string language, params string[] keys)
+	/// <summary>A start in this language, on a save whose last login prize was on awardDay with this streak (none when null), then the reward window.</summary>
+	Game Start(string language, DateTime? awardDay = null, int streak = 0)
 	{
 		Game game = new Game();
 		EngineLoop.ExceptionSink = Game.Collect(errors);
-		for (int i = 0; i + 1 < keys.Length; i += 2)
+		if (awardDay != null)
 		{
-			PlayerGameStatusSys.SetString(keys[i], keys[i + 1]);
+			PlayerGameStatusSys.SetString("IsTodayAward", awardDay.ToString());
+			PlayerGameStatusSys.SetInt("CombeLoginTimes", streak);
 		}
 		game.Do("language " + language, "page Page3ShowPage", "click Page3ShowPage/RewardButton", "frames 5");
 		return game;
@@ -51,20 +53,20 @@ public class RewardTests
 	[Fact]
 	public void TheStreakGoesOnNextDayRestartsAfterAMissedDayAndWrapsAfterDaySeven()
 	{
-		string yesterday = DateTime.Today.AddDays(-1).ToString();
-		Start("English", "IsTodayAward", yesterday, "CombeLoginTimes", "2").Do(Receive, "frames 60");
+		DateTime yesterday = DateTime.Today.AddDays(-1);
+		Start("English", yesterday, 2).Do(Receive, "frames 60");
 		Assert.Equal(3000, GameConfig.Products.GoldCount);
 		Assert.Equal(3, Prop(GameDataKey.CombeLoginTimes));
 
-		Start("English", "IsTodayAward", yesterday, "CombeLoginTimes", "6").Do(Receive, "frames 60");
+		Start("English", yesterday, 6).Do(Receive, "frames 60");
 		Assert.Equal(3, GameConfig.Products.EmeraldCount);
 		Assert.Equal(7, Prop(GameDataKey.CombeLoginTimes));
 
-		Start("English", "IsTodayAward", yesterday, "CombeLoginTimes", "7").Do(Receive, "frames 60");
+		Start("English", yesterday, 7).Do(Receive, "frames 60");
 		Assert.Equal(1000, GameConfig.Products.GoldCount);
 		Assert.Equal(1, Prop(GameDataKey.CombeLoginTimes));
 
-		Start("English", "IsTodayAward", DateTime.Today.AddDays(-3).ToString(), "CombeLoginTimes", "3").Do(Receive, "frames 60");
+		Start("English", DateTime.Today.AddDays(-3), 3).Do(Receive, "frames 60");
 		Assert.Equal(1000, GameConfig.Products.GoldCount);
 		Assert.Equal(1, Prop(GameDataKey.CombeLoginTimes));
 		Assert.Empty(errors);

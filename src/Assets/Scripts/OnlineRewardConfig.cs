@@ -57,42 +57,33 @@ public partial class OnlineRewardConfig
     {
         Hashtable table = new Hashtable();
         int count = 0;
-        try
+        XmlDocument doc = new XmlDocument();
+        doc.LoadXml(downloadedXml);
+        bool chinese = Localization.language == "Chinese";
+        foreach (XmlNode node in doc.DocumentElement.ChildNodes)
         {
-            XmlDocument doc = new XmlDocument();
-            doc.LoadXml(downloadedXml ?? string.Empty);
-            bool chinese = Localization.language == "Chinese";
-            foreach (XmlNode node in doc.DocumentElement.ChildNodes)
+            XmlElement e = node as XmlElement;
+            if (e == null || e.Name != "Reward")
             {
-                XmlElement e = node as XmlElement;
-                if (e == null || e.Name != "Reward")
-                {
-                    continue;
-                }
-                RewardAttribute ra = new RewardAttribute();
-                ra.Id = Attr(e, "Id", count.ToString());
-                ra.ConditionType = int.Parse(Attr(e, "ConditionType", "2"), CultureInfo.InvariantCulture);
-                ra.ConditionCompare = int.Parse(Attr(e, "ConditionCompare", "1"), CultureInfo.InvariantCulture);
-                ra.RewardType = int.Parse(Attr(e, "RewardType", "0"), CultureInfo.InvariantCulture);
-                ra.RewardAmount = Attr(e, "RewardAmount", "0");
-                string title = Attr(e, "Title", string.Empty);
-                string desc = Attr(e, "Desc", string.Empty);
-                ra.RewardTitle = chinese ? title : Attr(e, "TitleEn", title);
-                ra.RewardDesc = chinese ? desc : Attr(e, "DescEn", desc);
-                string end = Attr(e, "EndTime", string.Empty);
-                if (end.Length > 0)
-                {
-                    ra.EndTime = DateTime.Parse(end, CultureInfo.InvariantCulture);
-                }
-                table[count] = ra;
-                count++;
+                continue;
             }
-        }
-        catch (Exception ex)
-        {
-            Debug.Log("OnlineRewardConfig parse error: " + ex.Message);
-            table = new Hashtable();
-            count = 0;
+            RewardAttribute ra = new RewardAttribute();
+            ra.Id = Attr(e, "Id", count.ToString());
+            ra.ConditionType = int.Parse(Attr(e, "ConditionType", "2"), CultureInfo.InvariantCulture);
+            ra.ConditionCompare = int.Parse(Attr(e, "ConditionCompare", "1"), CultureInfo.InvariantCulture);
+            ra.RewardType = int.Parse(Attr(e, "RewardType", "0"), CultureInfo.InvariantCulture);
+            ra.RewardAmount = Attr(e, "RewardAmount", "0");
+            string title = Attr(e, "Title", string.Empty);
+            string desc = Attr(e, "Desc", string.Empty);
+            ra.RewardTitle = chinese ? title : Attr(e, "TitleEn", title);
+            ra.RewardDesc = chinese ? desc : Attr(e, "DescEn", desc);
+            string end = Attr(e, "EndTime", string.Empty);
+            if (end.Length > 0)
+            {
+                ra.EndTime = DateTime.Parse(end, CultureInfo.InvariantCulture);
+            }
+            table[count] = ra;
+            count++;
         }
 
         rewardTable = table;

@@ -75,7 +75,7 @@ public class AchievementRewardConfig
     public bool Receive(int index)
     {
         AchievementAttribute attr = (AchievementAttribute)rewardTable[index];
-        if (attr == null || attr.RewardStatus != Config.RewardDataConfig.CanReceive)
+        if (attr.RewardStatus != Config.RewardDataConfig.CanReceive)
         {
             return false;
         }

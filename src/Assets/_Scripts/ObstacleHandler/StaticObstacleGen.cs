@@ -45,11 +45,7 @@ public class StaticObstacleGen : MonoBehaviour
         {
             case PropType.Nitrogen:
                 ComponentFactory.Get<MotorAI>().SetNitrogenSpeed(Config.nitrogenMaxSpeed);
-                GameObject fire = GameObject.FindGameObjectWithTag(GameObjectTagName.Fire1.ToString());
-                if (fire != null)
-                {
-                    PaticleSystem.StartPaticleSystem();
-                }
+                PaticleSystem.StartPaticleSystem();
                 break;
             case PropType.Invincible:
                 isInvincibleActive = true;
@@ -97,21 +93,14 @@ public class StaticObstacleGen : MonoBehaviour
     private void ShowShield()
     {
         GameObject moto = GameObject.FindGameObjectWithTag(GameObjectTagName.MotorAI.ToString());
-        if (shield == null && moto != null)
+        if (shield == null)
         {
             shield = Instantiate(Resources.Load(Config.ResourcePath.invincible), moto.transform.position, moto.transform.rotation) as GameObject;
             shield.transform.parent = moto.transform;
         }
-        if (shield != null)
-        {
-            shield.SetActive(true);
-            AlphaFlash flash = shield.GetComponent<AlphaFlash>();
-            if (flash != null)
-            {
-                //最后几秒闪烁后隐藏
-                flash.Reset(Config.invincibleDuration - Config.invincibleGuangDuration, Config.invincibleGuangDuration);
-            }
-        }
+        shield.SetActive(true);
+        //最后几秒闪烁后隐藏
+        shield.GetComponent<AlphaFlash>().Reset(Config.invincibleDuration - Config.invincibleGuangDuration, Config.invincibleGuangDuration);
     }
 
     /// <summary>
@@ -169,11 +158,6 @@ public class StaticObstacleGen : MonoBehaviour
 
     private static void SetMagnet(GameObject gold, bool on)
     {
-        Lodestone lodestone = gold.GetComponent<Lodestone>();
-        if (lodestone == null)
-        {
-            lodestone = gold.AddComponent<Lodestone>();
-        }
-        lodestone.enabled = on;
+        gold.GetComponent<Lodestone>().enabled = on;
     }
 }

@@ -11,14 +11,7 @@ public class SoundManager : MonoBehaviour
     {
         ComponentFactory.Register(this);
         source = GetComponent<AudioSource>();
-        if (source == null)
-        {
-            source = gameObject.AddComponent<AudioSource>();
-        }
-        if (menuMusic != null)
-        {
-            source.clip = menuMusic;
-        }
+        source.clip = menuMusic;
         source.loop = true;
         //保存的声音设置，通过 AudioListener.volume 控制所有声音
         Config.isPlaySound = PlayerGameStatusSys.GetBool(GameDataKey.IsPlaySound.ToString(), true);

@@ -23,7 +23,7 @@ public static class GameControl
         Config.Reset();
         Config.GamePlayTotalTime = PlayerGameStatusSys.GetFloat(GameDataKey.GamePlayTotalTime.ToString(), 0);
         PlayerGameStatusSys.SetInt(GameDataKey.PlayCount.ToString(), PlayerGameStatusSys.GetInt(GameDataKey.PlayCount.ToString(), 0) + 1);
-        if (Config.competitionType != RaceCategory.Normal && RankingControl.Myself != null)
+        if (Config.competitionType != RaceCategory.Normal)
         {
             RankingControl.Myself.Score = 0;
         }
@@ -67,10 +67,6 @@ public static class GameControl
 
     public static void Accident()
     {
-        if (Config.isCrash || Config.CurrentMode != GameMode.MainPlayMode)
-        {
-            return;
-        }
         Config.isCrash = true;
         Config.accidentOccurTime = Time.time;
         Config.accidentOccurPosition = ComponentFactory.Get<MotorAI>().GetCurrentPosition().z;
@@ -133,12 +129,8 @@ public static class GameControl
     {
         //还没切到结算界面的延时切换作废
         ComponentFactory.Get<UISwitcher>().CancelInvoke("SwitchToGameOver");
-        StaticObstacleGen staticObstacleGen = ComponentFactory.Get<StaticObstacleGen>();
-        if (staticObstacleGen != null)
-        {
-            staticObstacleGen.StopInvincible();
-            staticObstacleGen.SetDefaultParticle();
-        }
+        ComponentFactory.Get<StaticObstacleGen>().StopInvincible();
+        ComponentFactory.Get<StaticObstacleGen>().SetDefaultParticle();
         Config.useItemTypeList.Clear();
         ComponentFactory.Get<MotorGen>().Clear();
         ComponentFactory.Get<MovableObstacleGen>().ResetMovableObstacleGen();

@@ -61,7 +61,7 @@ public class MotoAttribute
         get { return PlayerGameStatusSys.GetInt(DataKey + "Level", 0); }
         set
         {
-            PlayerGameStatusSys.SetInt(DataKey + "Level", Math.Max(0, Math.Min(Config.MaxMotoLevel, value)));
+            PlayerGameStatusSys.SetInt(DataKey + "Level", value);
             PlayerGameStatusSys.Flush();
         }
     }

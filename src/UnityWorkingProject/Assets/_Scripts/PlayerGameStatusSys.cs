@@ -46,12 +46,9 @@ public static class PlayerGameStatusSys
     public static int GetInt(string key, int def)
     {
         object v;
-        if (!Values.TryGetValue(key, out v) || v == null)
+        if (!Values.TryGetValue(key, out v))
             return def;
-        if (v is int)
-            return (int)v;
-        try { return Convert.ToInt32(v, CultureInfo.InvariantCulture); }
-        catch (Exception) { return def; }
+        return (int)v;
     }
 
     public static void SetInt(string key, int value)
@@ -67,12 +64,9 @@ public static class PlayerGameStatusSys
     public static float GetFloat(string key, float def)
     {
         object v;
-        if (!Values.TryGetValue(key, out v) || v == null)
+        if (!Values.TryGetValue(key, out v))
             return def;
-        if (v is float)
-            return (float)v;
-        try { return Convert.ToSingle(v, CultureInfo.InvariantCulture); }
-        catch (Exception) { return def; }
+        return (float)v;
     }
 
     public static void SetFloat(string key, float value)
@@ -83,12 +77,9 @@ public static class PlayerGameStatusSys
     public static bool GetBool(string key, bool def)
     {
         object v;
-        if (!Values.TryGetValue(key, out v) || v == null)
+        if (!Values.TryGetValue(key, out v))
             return def;
-        if (v is bool)
-            return (bool)v;
-        try { return Convert.ToBoolean(v, CultureInfo.InvariantCulture); }
-        catch (Exception) { return def; }
+        return (bool)v;
     }
 
     public static void SetBool(string key, bool value)
@@ -105,11 +96,9 @@ public static class PlayerGameStatusSys
     public static string GetString(string key, string def)
     {
         object v;
-        if (!Values.TryGetValue(key, out v) || v == null)
+        if (!Values.TryGetValue(key, out v))
             return def;
-        if (v is string)
-            return (string)v;
-        return Convert.ToString(v, CultureInfo.InvariantCulture);
+        return (string)v;
     }
 
     public static void SetString(string key, string value)
@@ -128,14 +117,11 @@ public static class PlayerGameStatusSys
     public static T Get<T>(string key, T def)
     {
         object v;
-        if (!Values.TryGetValue(key, out v) || v == null)
+        if (!Values.TryGetValue(key, out v))
             return def;
         if (v is DateTime[])
             v = ((DateTime[])v).Clone();
-        if (v is T)
-            return (T)v;
-        try { return (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture); }
-        catch (Exception) { return def; }
+        return (T)v;
     }
 
     public static void Set<T>(string key, T value)

@@ -9,12 +9,11 @@ public static class RewardNumPrompt
     public static int getLoginRewardNum()
     {
         string awardDate = PlayerGameStatusSys.GetString(GameDataKey.IsTodayAward.ToString());
-        DateTime date;
-        if (string.IsNullOrEmpty(awardDate) || !DateTime.TryParse(awardDate, out date))
+        if (string.IsNullOrEmpty(awardDate))
         {
             return 1;
         }
-        return date.Date < DateTime.Today ? 1 : 0;
+        return DateTime.Parse(awardDate).Date < DateTime.Today ? 1 : 0;
     }
 
     /// <summary>可领取的在线奖励数（表还没下载时顺便去下载）；非中文版没有在线奖励，为 0</summary>

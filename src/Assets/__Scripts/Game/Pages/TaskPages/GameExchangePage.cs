@@ -26,11 +26,7 @@ public class GameExchangePage : MonoBehaviour
 
     private void OnClickExchange(GameObject button)
     {
-        if (!enabled)
-        {
-            return;
-        }
-        string code = input.value == null ? string.Empty : input.value.Trim();
+        string code = input.value.Trim();
         if (code.Length != GameExchangeConfig.ExchangeCodeLength)
         {
             resultLabel.text = Localization.Get("ExchangeLength");
