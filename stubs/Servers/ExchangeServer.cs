@@ -62,19 +62,7 @@ public class ExchangeServer
             }
             ExchangeServer s = new ExchangeServer(l, baseUrl);
             s.LoadCodes(CodesPath);
-            s.redeemedPath = redeemedPath;
-            if (File.Exists(redeemedPath))
-            {
-                foreach (string line in File.ReadAllLines(redeemedPath))
-                {
-                    string[] f = line.Split('\t');
-                    Entry e;
-                    if (f.Length == 2 && s.codes.TryGetValue(f[0], out e))
-                    {
-                        Redeem(e, f[1]);
-                    }
-                }
-            }
+            s.LoadRedeemed(redeemedPath);
             s.thread = new Thread(s.Serve);
             s.thread.IsBackground = true;
             s.thread.Name = "ExchangeServer";
@@ -131,6 +119,24 @@ public class ExchangeServer
             e.Goods = f[1];
             e.Limit = f.Length > 2 ? f[2] : "once";
             codes[f[0]] = e;
+        }
+    }
+
+    private void LoadRedeemed(string path)
+    {
+        redeemedPath = path;
+        if (!File.Exists(path))
+        {
+            return;
+        }
+        foreach (string line in File.ReadAllLines(path))
+        {
+            string[] f = line.Split('\t');
+            Entry e;
+            if (f.Length == 2 && codes.TryGetValue(f[0], out e))
+            {
+                Redeem(e, f[1]);
+            }
         }
     }
 

@@ -129,8 +129,9 @@ public static class GameControl
     {
         //还没切到结算界面的延时切换作废
         ComponentFactory.Get<UISwitcher>().CancelInvoke("SwitchToGameOver");
-        ComponentFactory.Get<StaticObstacleGen>().StopInvincible();
-        ComponentFactory.Get<StaticObstacleGen>().SetDefaultParticle();
+        StaticObstacleGen staticObstacleGen = ComponentFactory.Get<StaticObstacleGen>();
+        staticObstacleGen.StopInvincible();
+        staticObstacleGen.SetDefaultParticle();
         Config.useItemTypeList.Clear();
         ComponentFactory.Get<MotorGen>().Clear();
         ComponentFactory.Get<MovableObstacleGen>().ResetMovableObstacleGen();
