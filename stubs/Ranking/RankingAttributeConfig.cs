@@ -13,9 +13,6 @@ public class RankingAttributeConfig
     /// <summary>本次获取已完成</summary>
     public static bool isGetXmlOver = false;
 
-    /// <summary>服务器返回的最少行数；不足时当作没有数据</summary>
-    public const int MinRows = 50;
-
     private static RankingAttributeConfig instance;
     private List<PlayerInfo> worldRanking = new List<PlayerInfo>();
 
@@ -30,7 +27,7 @@ public class RankingAttributeConfig
         return instance;
     }
 
-    /// <summary>按积分从高到低；空或至少 50 行</summary>
+    /// <summary>按积分从高到低</summary>
     public List<PlayerInfo> GetWorldRankingData()
     {
         return worldRanking;
@@ -76,10 +73,7 @@ public class RankingAttributeConfig
             return;
         }
         list.Sort(delegate(PlayerInfo a, PlayerInfo b) { return b.Score.CompareTo(a.Score); });
-        if (list.Count >= MinRows)
-        {
-            worldRanking = list;
-        }
+        worldRanking = list;
         isGetXmlOver = true;
     }
 }

@@ -100,6 +100,7 @@ public class ChampionshipTests
 			new[] { "admin", Localization.Get("NameErr") },
 			new[] { "a", Localization.Get("NameErr") },
 			new[] { "a b", Localization.Get("NameErr") },
+			new[] { "a#bc", Localization.Get("NameErr") },
 		};
 		foreach (string[] row in refused)
 		{
@@ -272,6 +273,12 @@ public class ChampionshipTests
 		Assert.Contains("NameLabel: Rider_7", me);
 		Assert.Contains("ScoreLabel: 15000", me);
 		Assert.Contains("NumberLabel: ", me);
+
+		RankingAttributeConfig.ServerPath = System.IO.Path.Combine(game.DataPath, "ranking.txt");
+		System.IO.File.WriteAllLines(RankingAttributeConfig.ServerPath, new[] { "A\t30000\t1", "B\t20000\t2", "C\t10000\t3" });
+		game.Do("click Page3ShowPage/RankingView/Header/CloseButton", "click Page3ShowPage/RankingButton", "frames 110");
+		Assert.Contains("NameLabel: C", game.Do("show Page3ShowPage/RankingView/Body/ScrollView/UIGrid/Item47"));
+		Assert.False(Scene.Lookup("Page3ShowPage/RankingView/Body/ScrollView/UIGrid/Item46").activeSelf);
 		Assert.Empty(errors);
 	}
 }

@@ -35,7 +35,7 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void DailyLoginGivesDayOneAndASecondClaimTheSameDayIsRefused()
+	public void DailyLoginGivesDayOneRefusesASecondClaimTheSameDayAndGivesDayTwoTheNextDay()
 	{
 		Game game = Start("English");
 		game.Do(Receive, "frames 60");
@@ -47,6 +47,12 @@ public class RewardTests
 		Assert.Contains("Msg/Label1: You have already claimed today's reward.", game.Do("show " + Content + "Content1"));
 		Assert.Equal(1000, GameConfig.Products.GoldCount);
 		Assert.Equal(1, Prop(GameDataKey.CombeLoginTimes));
+
+		PlayerGameStatusSys.SetString("IsTodayAward", DateTime.Today.AddDays(-1).ToString());
+		PlayerGameStatusSys.SetInt("DailyLoginTicks", Environment.TickCount / 1000 - 3600);
+		game.Do("click " + Window + "/Background/Header/CloseButton", "click Page3ShowPage/RewardButton", "frames 5", Receive, "frames 60");
+		Assert.Equal(10, Prop(GameDataKey.Missile));
+		Assert.Equal(2, Prop(GameDataKey.CombeLoginTimes));
 		Assert.Empty(errors);
 	}
 
@@ -93,10 +99,23 @@ public class RewardTests
 		Assert.Contains("Msg/Label1: 领取成功！", game.Do("show " + Content + "Content2"));
 		Assert.True(Scene.Lookup(Item + "/HasReceivedSprite").activeSelf);
 
+		PlayerGameStatusSys.SetInt("NearestPurGoldCount", 10000);
 		game = game.Restart();
-		game.Do("language Chinese", "page Page3ShowPage", "click Page3ShowPage/RewardButton", "click " + Window + "/Tab2", "frames 5");
-		Assert.False(Scene.Lookup(Item + "/Button").activeSelf);
-		Assert.Equal(1000, GameConfig.Products.GoldCount);
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			game.Do("language Chinese", "page Page3ShowPage", "click Page3ShowPage/RewardButton", "click " + Window + "/Tab2", "frames 5");
+			Assert.False(Scene.Lookup(Item + "/Button").activeSelf);
+			Assert.Equal(1000, GameConfig.Products.GoldCount);
+			Assert.Contains("Item7/OnlineRewardSprite/CountLabel: +20%", game.Do("show " + Content + "Content2"));
+			game.Do("click " + Item.Replace("Item0", "Item7") + "/Button", "frames 2");
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal(3000, GameConfig.Products.GoldCount);
 		Assert.Empty(errors);
 	}
 

@@ -73,5 +73,9 @@ public class BeginChampsGame : MonoBehaviour
         btnAgain.SetActive(false);
         lbHint.transform.localPosition = new Vector3(-10, -100);
         imgQuan.transform.localPosition = new Vector3(-30, 0);
+        transform.FindChild("Sprite").gameObject.SetActive(true);//菊花
+        timeFinish = Time.time + UnityEngine.Random.Range(15, 50) * 0.1f;
+        transform.FindChild("JudgmentDesc").GetComponent<UILocalize>().key = "GetChampionshipData";
+        transform.FindChild("JudgmentDesc").GetComponent<UILocalize>().value = Localization.Get("GetChampionshipData");
     }
 }

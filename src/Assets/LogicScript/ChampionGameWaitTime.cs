@@ -40,7 +40,8 @@ public class ChampionGameWaitTime : MonoBehaviour
     {
         if (Time.time - acceptTime >= 1.0f)
         {
-            time.text = (CompetitionStartTime - NetService.TimeNow).ToString().Substring(0, 8);
+            TimeSpan left = CompetitionStartTime > NetService.TimeNow ? CompetitionStartTime - NetService.TimeNow : TimeSpan.Zero;
+            time.text = ((int)left.TotalHours).ToString("00") + left.ToString(@"\:mm\:ss");
             acceptTime = Time.time;
         }
     }
@@ -107,7 +108,7 @@ public class ChampionGameWaitTime : MonoBehaviour
                 item.name = "ItemRank" + i;
             }
             item.transform.localPosition = new Vector3(0, ItemStartPos - ItemHeight * i, 0);
-            item.transform.localRotation = new Quaternion(0F, 0F, 0f, 0f);
+            item.transform.localRotation = Quaternion.identity;
             item.transform.localScale = new Vector3(1, 1, 1);
 
             if (i == 0)

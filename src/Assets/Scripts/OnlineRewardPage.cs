@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class OnlineRewardPage : MonoBehaviour {
 	/// <summary>
@@ -159,7 +160,7 @@ public class OnlineRewardPage : MonoBehaviour {
 				}
 				item.name = "Item" + i;
 				item.transform.localPosition = new Vector3(0, 229 - 126 * i, 0);
-				item.transform.localRotation = new Quaternion(0,0,0,0);
+				item.transform.localRotation = Quaternion.identity;
 				item.transform.localScale = new Vector3(1,1,1);
 			}
 			//对每个Item初始化显示
@@ -174,7 +175,7 @@ public class OnlineRewardPage : MonoBehaviour {
 				//宝箱奖励数目
 				if (ra.ConditionType == 11 || ra.ConditionType == 12)
 				{
-					items[i].transform.FindChild ("CountLabel").GetComponent<UILabel> ().text = "+" + float.Parse (ra.RewardAmount) * 100 + "%";
+					items[i].transform.FindChild ("CountLabel").GetComponent<UILabel> ().text = "+" + float.Parse (ra.RewardAmount, CultureInfo.InvariantCulture) * 100 + "%";
 				}
 				else
 				{
@@ -321,7 +322,7 @@ public class OnlineRewardPage : MonoBehaviour {
 						int currGoldRecord = PlayerGameStatusSys.GetInt(GameDataKey.GoldByPresent.ToString()); //获得金币总量
 				        if (ra.ConditionType == 11)
 				        {
-				            rewardGoldAmount = (int)(PlayerGameStatusSys.GetInt(GameDataKey.NearestPurGoldCount.ToString()) * float.Parse(ra.RewardAmount));
+				            rewardGoldAmount = (int)(PlayerGameStatusSys.GetInt(GameDataKey.NearestPurGoldCount.ToString()) * float.Parse(ra.RewardAmount, CultureInfo.InvariantCulture));
 							GameConfig.Products.GoldCount += rewardGoldAmount;
 							PlayerGameStatusSys.SetInt(GameDataKey.GoldByPresent.ToString(),rewardGoldAmount + currGoldRecord);
 							TalkingDataControl.TDReward(rewardGoldAmount, RewardType.OnlineReward, PropType.Gold);
@@ -337,7 +338,7 @@ public class OnlineRewardPage : MonoBehaviour {
 						int currEmeraldRecord = PlayerGameStatusSys.GetInt(GameDataKey.EmeraldByPresent.ToString()); //获得钻石总量
 				        if (ra.ConditionType == 12)
 				        {
-				            rewardEmeraldAmount = (int)(PlayerGameStatusSys.GetInt(GameDataKey.NearestPurEmeraldCount.ToString()) * float.Parse(ra.RewardAmount));
+				            rewardEmeraldAmount = (int)(PlayerGameStatusSys.GetInt(GameDataKey.NearestPurEmeraldCount.ToString()) * float.Parse(ra.RewardAmount, CultureInfo.InvariantCulture));
 				            GameConfig.Products.EmeraldCount += rewardEmeraldAmount;
 				            PlayerGameStatusSys.SetInt(GameDataKey.EmeraldByPresent.ToString(), rewardEmeraldAmount + currEmeraldRecord);
 							TalkingDataControl.TDReward(rewardEmeraldAmount, RewardType.OnlineReward, PropType.Emerald);

@@ -74,7 +74,7 @@ public class Rename : MonoBehaviour
     {
         if (name.Contains(" "))
             return false;
-        System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("[\\u4e00-\\u9fa5a-zA-Z0-9_]{2,12}");
+        System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex("^[\\u4e00-\\u9fa5a-zA-Z0-9_]{2,12}$");
         return regex.IsMatch(name);
     }
 }

@@ -29,7 +29,8 @@ public class TimeWaitRank : MonoBehaviour
         if (( Time.time - acceptTime) >= 1.0f)
         {
 
-			time.text = (CompetitionStartTime - NetService.TimeNow).ToString().Substring(0, 8);
+			TimeSpan left = CompetitionStartTime > NetService.TimeNow ? CompetitionStartTime - NetService.TimeNow : TimeSpan.Zero;
+			time.text = ((int)left.TotalHours).ToString("00") + left.ToString(@"\:mm\:ss");
              acceptTime = Time.time;
         }       
     }
@@ -89,7 +90,7 @@ public class TimeWaitRank : MonoBehaviour
                 item.name = "ItemRank" + i;
             }
             item.transform.localPosition = new Vector3(0f, ItemStartPos - ItemHeight * i, 0f);
-            item.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            item.transform.localRotation = Quaternion.identity;
             item.transform.localScale = new Vector3(1f, 1f, 1f);
             if (i == 0)
             {

@@ -150,6 +150,11 @@ public class PageRankingView : UIPageBase
 			// update scrollview
 			for ( int i=0; i<listCount; ++i)
 			{
+				items[i].SetActive(i < rankingList.Count);
+				if (i >= rankingList.Count)
+				{
+					continue;
+				}
 				PlayerInfo playerInfo = rankingList[i];
 				
 				items[i].transform.FindChild("Number").gameObject.SetActive(true);
@@ -229,6 +234,7 @@ public class PageRankingView : UIPageBase
 			{
 				PlayerInfo playerInfo = rankingList[i];
 				
+				items[i].SetActive(true);
 				items[i].transform.FindChild("Number").gameObject.SetActive(false);			
 				items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (num - listCount + i).ToString();
 				items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = playerInfo.Name;

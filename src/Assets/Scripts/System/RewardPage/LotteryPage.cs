@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Collections;
 
 public class LotteryPage : MonoBehaviour
 {
@@ -39,6 +40,7 @@ public class LotteryPage : MonoBehaviour
         if (curreTime.Date != DateTime.Now.Date)
         {
             isFree = true;
+            LotteryGold.SetActive(false);
             lbBtnLottery.text = Localization.Get("BtnLotteryFree");
         }
         else
@@ -117,13 +119,14 @@ public class LotteryPage : MonoBehaviour
                 break;
         }
         PlayerGameStatusSys.Flush();
-        Invoke("Hint", 3.0F);
+        StartCoroutine(Hint(rand));
     }
     /// <summary>
     /// 获奖提示
     /// </summary>
-    void Hint()
+    IEnumerator Hint(int rand)
     {
+        yield return new WaitForSeconds(3.0F);
         Page3ShowPage.ShowTip(Localization.Get("LotteryHint" + rand ));
     }
     /// <summary>

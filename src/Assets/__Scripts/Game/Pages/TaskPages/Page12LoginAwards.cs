@@ -131,6 +131,7 @@ public class Page12LoginAwards : UIPageBase
                 {
                     msg.transform.FindChild("Label2").GetComponent<UILabel>().text = Config.GoldList[CombeLoginTimesCount].ToString();
                 }
+                CombeLoginTimesCount++;
                 if (ComponentFactory.Get<FingerConduct>().HasNotShowing(0))
                 {
                     ComponentFactory.Get<FingerConduct>().CloseIfShowing();
