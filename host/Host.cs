@@ -57,9 +57,16 @@ public class Host
 		string line;
 		while ((line = input.ReadLine()) != null)
 		{
-			if (!Execute(line))
+			try
 			{
-				break;
+				if (!Execute(line))
+				{
+					break;
+				}
+			}
+			catch (Exception e) when (e is FormatException || e is OverflowException || e is ArgumentException || e is IndexOutOfRangeException)
+			{
+				output.WriteLine("bad command: " + line.Trim() + " (" + e.Message + ")");
 			}
 		}
 	}

@@ -441,6 +441,10 @@ public class Page11RefitPage : MonoBehaviour
         {
             motoPriceLabel.GetComponent<UILabel>().text = GameConfig.Motos[j].UpgradeCost[GameConfig.Motos[j].Level].ToString();//键值对加载
         }
+        else
+        {
+            motoPriceLabel.GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
+        }
 
         motoLvLabel.GetComponent<UILabel>().text = GameConfig.Motos[j].Level + "[ff9008] / " + 5 + "[-]";//进度条上的值 当前级别/最高级
         topSpeed.GetComponent<UISlider>().value = GameConfig.Motos[j].CurrPerformance[0] * 0.01f;
@@ -473,7 +477,7 @@ public class Page11RefitPage : MonoBehaviour
     /// </summary>
     private void InitUpgradeData()
     {
-        UpgradeDescLabel.GetComponent<UILabel>().text = string.Format(Localization.Get("RefitGoldOne"), GameConfig.Motos[unLockedMotoIndexList[listIndex]].TopLevelCost.ToString());
+        UpgradeDescLabel.GetComponent<UILabel>().text = string.Format(Localization.Get("RefitGoldOne"), GameConfig.Motos[unLockedMotoIndexList[listIndex]].UpgradeCost[GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level - 1].ToString());
     }
 
     /// <summary>

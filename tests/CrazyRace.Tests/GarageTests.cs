@@ -90,6 +90,13 @@ public class GarageTests
 		game.Do("frames 51", "click Page10BuyMoto/CenterButton/LeftButton", "frames 51", "click Page10BuyMoto/CenterButton/LeftButton");
 		Assert.Contains("page: Page18StorePage", game.Do(Buy));
 		Assert.Equal(5, GameConfig.Products.EmeraldCount);
+
+		GameConfig.Products.GoldCount = 60000;
+		GameConfig.Products.EmeraldCount = 100;
+		game.Do("page Page3ShowPage", "click Page3ShowPage/ShowMotoButton", "frames 51", "click Page10BuyMoto/CenterButton/LeftButton", "frames 51",
+			"click Page10BuyMoto/CenterButton/LeftButton", "frames 51", Buy, "click Page10BuyMoto/CenterButton/LeftButton", "frames 51", Buy);
+		Assert.True(GameConfig.Motos[2].Unlocked && GameConfig.Motos[3].Unlocked);
+		Assert.Equal("0#1#1#0#0", PlayerGameStatusSys.GetString("AwardValue", ""));
 		Assert.Empty(errors);
 	}
 
@@ -110,6 +117,11 @@ public class GarageTests
 		GameConfig.Products.GoldCount = 50000;
 		Assert.Contains("MsgInfo/Label1: This bike is already at max level.", game.Do("frames 100", "click Page11RefitPage/ChooseRefitButton/RightRefitButton", "show Page11RefitPage"));
 		Assert.Equal(50000, GameConfig.Products.GoldCount);
+
+		GameConfig.Motos[1].Unlocked = true;
+		game.Do("page Page3ShowPage", "click Page3ShowPage/ShowRefitButton", "click Page11RefitPage/ChooseMotoButton/RightButton", "frames 51");
+		Assert.Contains("RefitCostLabel/CountLabel: " + GameConfig.Motos[1].UpgradeCost[0], game.Do("show Page11RefitPage"));
+		Assert.Contains("RefitCostLabel/CountLabel: Max level", game.Do("click Page11RefitPage/ChooseMotoButton/LeftButton", "show Page11RefitPage"));
 		Assert.Empty(errors);
 	}
 

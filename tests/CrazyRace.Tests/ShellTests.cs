@@ -25,6 +25,13 @@ public class ShellTests
 		string output = game.Do("click Page1HomePage/ButtonStart", "frames 5");
 		Assert.Equal("Page1HomePage", Host.CurrentPage());
 		Assert.Contains("Debug版本已过期", game.Do("show"));
+
+		System.IO.StringWriter typed = new System.IO.StringWriter();
+		Host host = new Host(game.DataPath, typed);
+		host.Start();
+		host.Run(new System.IO.StringReader("frames x\naxis Horizontal\npage Nowhere\npage Page3ShowPage"));
+		Assert.Equal(3, Regex.Matches(typed.ToString(), "bad command: ").Count);
+		Assert.Contains("page: Page3ShowPage", typed.ToString());
 	}
 
 	[Fact]

@@ -27,7 +27,7 @@ public class LoadResourcesMoto : MonoBehaviour
 
     public static void DestoryMotos()
     {
-        for (int i = 0; i < motoArray.Length; i++)
+        for (int i = 0; motoArray != null && i < motoArray.Length; i++)
         {
             Destroy(motoArray[i]);
             motoArray[i] = null;
@@ -37,7 +37,7 @@ public class LoadResourcesMoto : MonoBehaviour
 
     public static void SetShow(bool flag)
     {
-        for (int i = 0; i < motoArray.Length; i++)
+        for (int i = 0; motoArray != null && i < motoArray.Length; i++)
         {
             if (motoArray[i].activeSelf != flag)
             {

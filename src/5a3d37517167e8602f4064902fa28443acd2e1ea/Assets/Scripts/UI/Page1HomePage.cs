@@ -93,7 +93,7 @@ public class Page1HomePage : MonoBehaviour {
 
 		exitBtnRect = new Rect(Screen.width / 2 - (exitBtnStyle.normal.background.width / 2 )* GUIConfig.scalingX,
 								Screen.height / 1.5f, exitBtnStyle.normal.background.width * GUIConfig.scalingX, exitBtnStyle.normal.background.height * GUIConfig.scalingY);
-		tryBtnRect = new Rect(exitBtnRect.xMin - (exitBtnStyle.normal.background.width + 30) * GUIConfig.scalingX, 
+		tryBtnRect = new Rect(exitBtnRect.xMin - (tryBtnStyle.normal.background.width + 30) * GUIConfig.scalingX, 
 								Screen.height / 1.5f, tryBtnStyle.normal.background.width * GUIConfig.scalingX, tryBtnStyle.normal.background.height * GUIConfig.scalingY);
 		cancelBtnRect = new Rect(exitBtnRect.xMax + 30 * GUIConfig.scalingX,
 		                         Screen.height / 1.5f, cancelBtnStyle.normal.background.width * GUIConfig.scalingX, cancelBtnStyle.normal.background.height * GUIConfig.scalingY);

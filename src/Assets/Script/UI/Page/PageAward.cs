@@ -428,7 +428,7 @@ public class PageAward : UIPageBase {
 				obj.transform.FindChild("Moto/Moto3/Send").gameObject.SetActive(false);
 			}
 
-		} else {
+		} else if (Config.successBuyMotoIndex != -1) {
 			obj.transform.FindChild("Girls/Girl" + GetGirlIndex()).gameObject.SetActive(true);
 			obj.transform.FindChild("Moto/Moto" + (Config.successBuyMotoIndex - 1)).gameObject.SetActive(true);
 			obj.transform.FindChild("CenterLabel").GetComponent<UILabel>().text = string.Format(Localization.Get("AcceptedMsg"),

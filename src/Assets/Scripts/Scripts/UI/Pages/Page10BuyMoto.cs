@@ -531,7 +531,7 @@ public class Page10BuyMoto : MonoBehaviour
     /// </summary>
     private void CheckAward(int index)
     {
-        string[] values = awardValue.Split('#');
+        string[] values = PlayerGameStatusSys.GetString(GameDataKey.AwardValue.ToString()).Split('#');
 
         switch (index)
         {
