@@ -11,7 +11,7 @@ public class GoldTrigger : MonoBehaviour {
 		oriPosition = transform.position;
 		transform.position.Scale (new Vector3 (0.8f, 0.8f, 0.8f));
 		if (!Config.isCameraHorizontal){
-			transform.rotation = Quaternion.Euler (new Vector3 (transform.rotation.x, transform.rotation.y, 130.0f));
+			transform.rotation = Quaternion.Euler (new Vector3 (transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, 130.0f));
 		}
 	}
 	

@@ -185,7 +185,7 @@ public class Boss : MonoBehaviour
     }
     private void SetBossVelocity(float speed, float offect)
     {
-        float newSpeedZ = Mathf.Lerp(0f, speed, Time.time);
+        float newSpeedZ = Mathf.Lerp(0f, speed, Time.time - bossStartTime);
         if (Config.isCrash)
         {
             newSpeedZ = Mathf.Lerp(speed, 0, Time.deltaTime * 0.7f);

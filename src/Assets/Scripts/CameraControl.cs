@@ -274,7 +274,7 @@ public class CameraControl : MonoBehaviour {
                     {
                         tempSpeed = crashSpeed * Time.deltaTime/2;
                         currentSpeed -= tempSpeed;
-                        if (crashSpeed > 0)
+                        if (currentSpeed > 0)
                         {
                             transform.position += Vector3.forward * currentSpeed * Time.deltaTime;
                         }

@@ -59,6 +59,7 @@ public class GameOverScoreRanking : MonoBehaviour {
                 {
                     scoreOffset = Random.Range(1, 5);
                 }
+                scoreOffset = Mathf.Min(scoreOffset, scoreRanking - 1);
             }
             else {
                 Config.isScoreRanking = false;

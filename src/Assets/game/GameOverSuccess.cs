@@ -119,7 +119,7 @@ public class GameOverSuccess : MonoBehaviour {
 
         shareDayTime = PlayerGameStatusSys.GetInt(GameDataKey.ShareDayTime.ToString(), 0);
         isFirst = PlayerGameStatusSys.GetBool(GameDataKey.ShareIsFirst.ToString(), true);
-        if (shareDayTime != System.DateTime.Now.Day)
+        if (shareDayTime != (int)(System.DateTime.Now.Date.Ticks / System.TimeSpan.TicksPerDay))
         {
             PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), 0);
         }
@@ -324,7 +324,7 @@ public class GameOverSuccess : MonoBehaviour {
         }
         shareCount++;
         PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), shareCount);
-        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), System.DateTime.Now.Day);
+        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), (int)(System.DateTime.Now.Date.Ticks / System.TimeSpan.TicksPerDay));
         PlayerGameStatusSys.Flush();
 
         int index = Random.Range(14, 16);

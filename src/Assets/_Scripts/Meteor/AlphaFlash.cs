@@ -69,6 +69,7 @@ public class AlphaFlash : MonoBehaviour
         if (duration >= 0.01f && Time.time > startTime + delayStart + duration)
         {
             gameObject.SetActive(false);
+            return;
         }
         if(isIncrease)
         {

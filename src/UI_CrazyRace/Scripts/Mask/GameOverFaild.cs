@@ -39,7 +39,7 @@ public class GameOverFaild : MonoBehaviour {
 	void UpgradeMoto(GameObject btn)
 	{
 		//关闭数据到服务器
-        TalkingDataControl.TDReward(goldSum, RewardType.GamePlayReward, PropType.Gold);
+        TalkingDataControl.TDReward(goldcount, RewardType.GamePlayReward, PropType.Gold);
 		TalkingDataControl.TDMissionFailed("" +(GameConfig.Scenes.CurrentIndex+1) + " - " + (GameConfig.Modes.CurrentIndex+1));
 
 		//是否进入ActiveMode
@@ -194,13 +194,13 @@ public class GameOverFaild : MonoBehaviour {
     void WaitingTime()
     {
         transform.parent.FindChild("TestDrive").gameObject.SetActive(true);
-        GameOverTestDrive.setGoldSum(goldSum);
+        GameOverTestDrive.setGoldSum(goldcount);
     }
 
 	void AgainGame(GameObject btnAgainGame)
 	{
 		//关闭数据到服务器
-		TalkingDataControl.TDReward(goldSum,RewardType.GamePlayReward,PropType.Gold);
+		TalkingDataControl.TDReward(goldcount,RewardType.GamePlayReward,PropType.Gold);
 		TalkingDataControl.TDMissionFailed("" +(GameConfig.Scenes.CurrentIndex+1) + " - " + (GameConfig.Modes.CurrentIndex+1));
 
 		//是否进入ActiveMode
