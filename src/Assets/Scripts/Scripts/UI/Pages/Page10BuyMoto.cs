@@ -531,7 +531,7 @@ public class Page10BuyMoto : MonoBehaviour
     /// </summary>
     private void CheckAward(int index)
     {
-        string[] values = PlayerGameStatusSys.GetString(GameDataKey.AwardValue.ToString()).Split('#');
+        string[] values = awardValue.Split('#');
 
         switch (index)
         {
@@ -540,8 +540,8 @@ public class Page10BuyMoto : MonoBehaviour
             case 4: values[3] = "1"; break;
         }
 
-        PlayerGameStatusSys.SetString(GameDataKey.AwardValue.ToString(),
-            Config.AwardRefresh(values));
+        awardValue = Config.AwardRefresh(values);
+        PlayerGameStatusSys.SetString(GameDataKey.AwardValue.ToString(), awardValue);
         PlayerGameStatusSys.Flush();
     }
 
