@@ -40,7 +40,7 @@ public class ChampionGameWaitTime : MonoBehaviour
     {
         if (Time.time - acceptTime >= 1.0f)
         {
-            TimeSpan left = CompetitionStartTime > NetService.TimeNow ? CompetitionStartTime - NetService.TimeNow : TimeSpan.Zero;
+            TimeSpan left = TimeSpan.FromTicks(Math.Max(0, (CompetitionStartTime - NetService.TimeNow).Ticks));
             time.text = ((int)left.TotalHours).ToString("00") + left.ToString(@"\:mm\:ss");
             acceptTime = Time.time;
         }

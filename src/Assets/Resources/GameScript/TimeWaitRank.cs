@@ -29,7 +29,7 @@ public class TimeWaitRank : MonoBehaviour
         if (( Time.time - acceptTime) >= 1.0f)
         {
 
-			TimeSpan left = CompetitionStartTime > NetService.TimeNow ? CompetitionStartTime - NetService.TimeNow : TimeSpan.Zero;
+			TimeSpan left = TimeSpan.FromTicks(Math.Max(0, (CompetitionStartTime - NetService.TimeNow).Ticks));
 			time.text = ((int)left.TotalHours).ToString("00") + left.ToString(@"\:mm\:ss");
              acceptTime = Time.time;
         }       
