@@ -200,6 +200,12 @@ public class GameOverTests
 		game.Do("click Page7GameOver/success/hintInfo/BtnShare", "click Page7GameOver/success/hintInfo/BtnShare", "click Page7GameOver/success/hintInfo/BtnShare");
 		Assert.Equal(gold + 600, Gold);
 		Assert.False(Scene.Lookup("Page7GameOver/success/hintInfo/ShareLiBao").activeSelf);
+		game.Do("click Page7GameOver/success/hintInfo/BtnFinish", "page Page3ShowPage", "click Page3ShowPage/GamePlayButton",
+			"click Page4LevelPage/Items/Item0/ClickButton", "click Page4LevelPage/LevelView/StartButton", "frames 60");
+		RaceTests.Ride(game, 8000);
+		game.Do("frames 400");
+		Assert.Equal(1, Config.finishStatus);
+		Assert.False(Scene.Lookup("Page7GameOver/success/hintInfo/ShareLiBao").activeSelf);
 	}
 
 	[Fact]

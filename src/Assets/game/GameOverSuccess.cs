@@ -279,7 +279,7 @@ public class GameOverSuccess : MonoBehaviour {
         if (Localization.language == "Chinese")
         {
             btnShare.SetActive(true);
-            if (shareDayTime == System.DateTime.Now.Day && shareCount >= 3)
+            if (shareDayTime == (int)(System.DateTime.Now.Date.Ticks / System.TimeSpan.TicksPerDay) && shareCount >= 3)
             {
                 panelShow.SetActive(false);
             }
