@@ -33,6 +33,7 @@ public class GameOverSuccess : MonoBehaviour {
     private GameObject panel;
     private int shareCount;
     private int shareDayTime;
+    private static int Today { get { return (int)(System.DateTime.Today.Ticks / System.TimeSpan.TicksPerDay); } }
     private bool isFirst;
     private Hashtable itemRewardTable;
 	void Awake() {
@@ -119,7 +120,7 @@ public class GameOverSuccess : MonoBehaviour {
 
         shareDayTime = PlayerGameStatusSys.GetInt(GameDataKey.ShareDayTime.ToString(), 0);
         isFirst = PlayerGameStatusSys.GetBool(GameDataKey.ShareIsFirst.ToString(), true);
-        if (shareDayTime != (int)(System.DateTime.Now.Date.Ticks / System.TimeSpan.TicksPerDay))
+        if (shareDayTime != Today)
         {
             PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), 0);
         }
@@ -279,7 +280,7 @@ public class GameOverSuccess : MonoBehaviour {
         if (Localization.language == "Chinese")
         {
             btnShare.SetActive(true);
-            if (shareDayTime == (int)(System.DateTime.Now.Date.Ticks / System.TimeSpan.TicksPerDay) && shareCount >= 3)
+            if (shareDayTime == Today && shareCount >= 3)
             {
                 panelShow.SetActive(false);
             }
@@ -324,7 +325,7 @@ public class GameOverSuccess : MonoBehaviour {
         }
         shareCount++;
         PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), shareCount);
-        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), (int)(System.DateTime.Now.Date.Ticks / System.TimeSpan.TicksPerDay));
+        PlayerGameStatusSys.SetInt(GameDataKey.ShareDayTime.ToString(), Today);
         PlayerGameStatusSys.Flush();
 
         int index = Random.Range(14, 16);
