@@ -309,15 +309,15 @@ public class ProductCollection
     /// <summary>金币（存档键 "Gold"）</summary>
     public int GoldCount
     {
-        get { return PlayerGameStatusSys.GetInt("Gold"); }
-        set { PlayerGameStatusSys.SetInt("Gold", value); }
+        get { return PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString()); }
+        set { PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), value); }
     }
 
     /// <summary>宝石（存档键 "Emerald"）</summary>
     public int EmeraldCount
     {
-        get { return PlayerGameStatusSys.GetInt("Emerald"); }
-        set { PlayerGameStatusSys.SetInt("Emerald", value); }
+        get { return PlayerGameStatusSys.GetInt(GameDataKey.Emerald.ToString()); }
+        set { PlayerGameStatusSys.SetInt(GameDataKey.Emerald.ToString(), value); }
     }
 
     /// <summary>
