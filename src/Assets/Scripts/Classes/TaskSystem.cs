@@ -123,7 +123,7 @@ public class TaskSystem : MonoBehaviour {
           currentValue = (int)Config.currentPlayScore;
           break;
         case ModeType.Gold:
-          currentValue = (int)(Config.GoldByPlaying);
+          currentValue = Config.GoldByPlaying;
           break;
         case ModeType.Boss:
           currentValue = (int)Config.currentBossDamage;
