@@ -168,13 +168,13 @@ public class PageAward : UIPageBase {
 
 	void OnRefitClose(GameObject button)
 	{
-		if (GameConfig.Motos[Config.successBuyMotoIndex - 1].Level < 5)
+		if (GameConfig.Motos[Config.successBuyMotoIndex - 1].Level < Config.MaxMotoLevel)
 		{
 			if (GameConfig.Motos[Config.successBuyMotoIndex-1].TopLevelCost <= GameConfig.Products.EmeraldCount)
 			{
 				//宝石足够
 				GameConfig.Products.EmeraldCount = GameConfig.Products.EmeraldCount - GameConfig.Motos[Config.successBuyMotoIndex - 1].TopLevelCost;
-				GameConfig.Motos[Config.successBuyMotoIndex - 1].Level = 5;
+				GameConfig.Motos[Config.successBuyMotoIndex - 1].Level = Config.MaxMotoLevel;
 				if (PlayerGameStatusSys.GetBool(GameDataKey.IsFirstRefit.ToString(), true))
 				{
 					PlayerGameStatusSys.SetBool(GameDataKey.IsFirstRefit.ToString(), false);
@@ -434,7 +434,7 @@ public class PageAward : UIPageBase {
 			obj.transform.FindChild("CenterLabel").GetComponent<UILabel>().text = string.Format(Localization.Get("AcceptedMsg"),
 					Localization.Get("MotoName"+Config.successBuyMotoIndex).Replace(" ",string.Empty));
 
-			if (GameConfig.Motos[Config.successBuyMotoIndex - 1].Level >= 5)
+			if (GameConfig.Motos[Config.successBuyMotoIndex - 1].Level >= Config.MaxMotoLevel)
 			{
 				Config.successBuyMoto = false;
 				Config.successBuyMotoIndex = -1;

@@ -259,7 +259,7 @@ public class Page11RefitPage : MonoBehaviour
 	void onClickLeftRefitButton(GameObject button)
 	{
         Debug.Log("钻石改装");
-        if (GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level == 5)
+        if (GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level == Config.MaxMotoLevel)
         {
             msg.transform.FindChild("Label1").GetComponent<UILocalize>().key = "HighestLevel";
             msg.SetActive(true);
@@ -275,7 +275,7 @@ public class Page11RefitPage : MonoBehaviour
             //save
             GameConfig.Motos.CurrentIndex = unLockedMotoIndexList[listIndex];
             isContinue = true;
-            GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level = 5;
+            GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level = Config.MaxMotoLevel;
 
             if (PlayerGameStatusSys.GetBool(GameDataKey.IsFirstRefit.ToString(), true))
             {
@@ -287,7 +287,7 @@ public class Page11RefitPage : MonoBehaviour
             msg.SetActive(true);
             Waiting = true;
             TalkingDataControl.TDVirtualCurrencyPurchase(GameConfig.Motos[unLockedMotoIndexList[listIndex]].DataKey + "_" + VirtualCurrencyType.MotoTopLevelPur.ToString()
-                , 5, GameConfig.Motos[unLockedMotoIndexList[listIndex]].TopLevelCost, PropType.Emerald);
+                , Config.MaxMotoLevel, GameConfig.Motos[unLockedMotoIndexList[listIndex]].TopLevelCost, PropType.Emerald);
 
         }
         else
@@ -314,7 +314,7 @@ public class Page11RefitPage : MonoBehaviour
     /// <param name="button"></param>
 	void onClickRightRefitButton(GameObject button)
 	{
-        if (GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level == 5)
+        if (GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level == Config.MaxMotoLevel)
         {
             msg.transform.FindChild("Label1").GetComponent<UILocalize>().key = "HighestLevel";
             msg.SetActive(true);
@@ -437,7 +437,7 @@ public class Page11RefitPage : MonoBehaviour
         motoNumLabel.GetComponent<UILabel>().text = (GameConfig.Motos[j].Index + 1).ToString("d2");
 		motoNameLabel.GetComponent<UILocalize>().key = GameConfig.Motos[j].NameKey;
         motoNameLabel.GetComponent<UILabel>().text = GameConfig.Motos[j].Name;
-        if (GameConfig.Motos[j].Level != 5)
+        if (GameConfig.Motos[j].Level != Config.MaxMotoLevel)
         {
             motoPriceLabel.GetComponent<UILabel>().text = GameConfig.Motos[j].UpgradeCost[GameConfig.Motos[j].Level].ToString();//键值对加载
         }
@@ -446,11 +446,11 @@ public class Page11RefitPage : MonoBehaviour
             motoPriceLabel.GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
         }
 
-        motoLvLabel.GetComponent<UILabel>().text = GameConfig.Motos[j].Level + "[ff9008] / " + 5 + "[-]";//进度条上的值 当前级别/最高级
+        motoLvLabel.GetComponent<UILabel>().text = GameConfig.Motos[j].Level + "[ff9008] / " + Config.MaxMotoLevel + "[-]";//进度条上的值 当前级别/最高级
         topSpeed.GetComponent<UISlider>().value = GameConfig.Motos[j].CurrPerformance[0] * 0.01f;
 		acceleration.GetComponent<UISlider>().value = GameConfig.Motos[j].CurrPerformance[1] * 0.01f;
 		weight.GetComponent<UISlider>().value = GameConfig.Motos[j].CurrPerformance[2] * 0.01f;
-        if (GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level < 5)
+        if (GameConfig.Motos[unLockedMotoIndexList[listIndex]].Level < Config.MaxMotoLevel)
         {
             nextLvTopSpeed.GetComponent<UISlider>().value = GameConfig.Motos[j].Performance[GameConfig.Motos[j].Level][0] * 0.01f;
             nextLvAcceleration.GetComponent<UISlider>().value = GameConfig.Motos[j].Performance[GameConfig.Motos[j].Level][1] * 0.01f;
@@ -493,7 +493,7 @@ public class Page11RefitPage : MonoBehaviour
         {
             motoSkill1.SetActive(true);
             motoSkill1.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("MotoSkillDanQi") + "+" + (GameConfig.Motos.Current.NitrogenTime - 10) + "s";
-            if (GameConfig.Motos.Current.Level == 5)
+            if (GameConfig.Motos.Current.Level == Config.MaxMotoLevel)
             {
                 motoSkill1.transform.FindChild("LabelUp").GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
             }
@@ -508,7 +508,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 motoSkill1.SetActive(true);
                 motoSkill1.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("MotoSkillJinBi") + "+" + GameConfig.Motos.Current.GoldNum + "%";
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == Config.MaxMotoLevel)
                 {
                     motoSkill1.transform.FindChild("LabelUp").GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
                 }
@@ -521,7 +521,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 motoSkill2.SetActive(true);
                 motoSkill2.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("MotoSkillJinBi") + "+" + GameConfig.Motos.Current.GoldNum + "%";
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == Config.MaxMotoLevel)
                 {
                     motoSkill2.transform.FindChild("LabelUp").GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
                 }
@@ -537,7 +537,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 motoSkill1.SetActive(true);
                 motoSkill1.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("MotoSkillTianLei") + "+" + (GameConfig.Motos.Current.MissileNum - 1);
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == Config.MaxMotoLevel)
                 {
                     motoSkill1.transform.FindChild("LabelUp").GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
                 }
@@ -550,7 +550,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 motoSkill2.SetActive(true);
                 motoSkill2.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("MotoSkillTianLei") + "+" + (GameConfig.Motos.Current.MissileNum - 1);
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == Config.MaxMotoLevel)
                 {
                     motoSkill2.transform.FindChild("LabelUp").GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
                 }
@@ -563,7 +563,7 @@ public class Page11RefitPage : MonoBehaviour
             {
                 motoSkill3.SetActive(true);
                 motoSkill3.transform.FindChild("Label").GetComponent<UILabel>().text = Localization.Get("MotoSkillTianLei") + "+" + (GameConfig.Motos.Current.MissileNum - 1);
-                if (GameConfig.Motos.Current.Level == 5)
+                if (GameConfig.Motos.Current.Level == Config.MaxMotoLevel)
                 {
                     motoSkill3.transform.FindChild("LabelUp").GetComponent<UILabel>().text = Localization.Get("HasTopLevel");
                 }
