@@ -207,8 +207,8 @@ public class LevelViewPage : UIPageBase
             case PropType.Invincible:
                 if (GameConfig.Products.GoldCount >= Stageproperty[0, 1])
                 {
-                    int emeraldCount = PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString());
-                    PlayerGameStatusSys.SetInt(GameDataKey.Invincible.ToString(), emeraldCount + Stageproperty[0,0]);
+                    int invincibleCount = PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString());
+                    PlayerGameStatusSys.SetInt(GameDataKey.Invincible.ToString(), invincibleCount + Stageproperty[0,0]);
                     GameConfig.Products.GoldCount -= Stageproperty[0,1];
                     updatePropsValue(null);
                     TalkingDataControl.TDVirtualCurrencyPurchase(VirtualCurrencyType.InvinciblePur.ToString(), Stageproperty[0,0], Stageproperty[0,1]);
@@ -280,8 +280,8 @@ public class LevelViewPage : UIPageBase
             case PropType.Invincible:
                 if (GameConfig.Products.GoldCount >= Stageproperty[0,1])
                 {
-                    int emeraldCount = PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString());
-                    PlayerGameStatusSys.SetInt(GameDataKey.Invincible.ToString(), emeraldCount + Stageproperty[0,0]);
+                    int invincibleCount = PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString());
+                    PlayerGameStatusSys.SetInt(GameDataKey.Invincible.ToString(), invincibleCount + Stageproperty[0,0]);
                     GameConfig.Products.GoldCount -= Stageproperty[0,1];
                     updatePropsValue(null);
                     TalkingDataControl.TDVirtualCurrencyPurchase(VirtualCurrencyType.InvinciblePur.ToString(), Stageproperty[0,0], Stageproperty[0,1]);
