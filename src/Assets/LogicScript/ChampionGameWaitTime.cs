@@ -140,7 +140,7 @@ public class ChampionGameWaitTime : MonoBehaviour
             item.transform.FindChild("LbName").GetComponent<UILabel>().text = players.Name;
             item.transform.FindChild("LbScore").GetComponent<UILabel>().text = ((int)players.Score).ToString();
 
-            UISprite sprite = (UISprite)UIPublic.HeadIcon[players.ImageIndex];
+            UISprite sprite = UIPublic.HeadIcon[players.ImageIndex];
             item.transform.FindChild("Head/Icon").GetComponent<UISprite>().atlas = sprite.atlas;
             item.transform.FindChild("Head/Icon").GetComponent<UISprite>().spriteName = sprite.spriteName;
             if (players.IsMyself)

@@ -14,7 +14,7 @@ public class FilterText
     /// </summary>
     public static void InitFilter()
     {
-        TextAsset txtAsset = (TextAsset)Resources.Load("FilterTxt", typeof(TextAsset)) as TextAsset;
+        TextAsset txtAsset = Resources.Load("FilterTxt", typeof(TextAsset)) as TextAsset;
         string[] txt = txtAsset.text.Split('\n');
         if (filterTxtList == null) {
             filterTxtList = new List<string>();

@@ -7,27 +7,27 @@ public class Page12ChangeControl : MonoBehaviour {
     private void Awake() {
         GameObject obj = transform.FindChild("Tab1").gameObject;
         int width = 200;
-        if (Localization.language != (string)"Chinese")
+        if (Localization.language != "Chinese")
         {
-            obj.transform.localPosition = new Vector3((int)(-130), (int)(290), 0);
+            obj.transform.localPosition = new Vector3(-130, 290, 0);
             UISprite sprite =obj.transform.FindChild("Background").GetComponent<UISprite>();
             sprite.width = width;
             sprite = obj.transform.FindChild("HighLight").GetComponent<UISprite>();
             sprite.width = width;
             GameObject prompt = obj.transform.FindChild("Prompt").gameObject;
-            prompt.transform.localPosition = new Vector3((int)(100), (int)(20), 0);   
+            prompt.transform.localPosition = new Vector3(100, 20, 0);   
         }
         UIEventListener.Get(obj).onClick = OnTabChange;
 
         obj = transform.FindChild("Tab2").gameObject;
-        if (Localization.language != (string)"Chinese") {
+        if (Localization.language != "Chinese") {
             obj.SetActive(false);
             GetComponent<OnlineRewardPage>().enabled = false;
         }
         UIEventListener.Get(obj).onClick = OnTabChange;
 
         obj = transform.FindChild("Tab3").gameObject;
-        if(Localization.language != (string)"Chinese")
+        if(Localization.language != "Chinese")
         {
             obj.SetActive(false);
             GetComponent<GameExchangePage>().enabled=false;   
@@ -35,14 +35,14 @@ public class Page12ChangeControl : MonoBehaviour {
         UIEventListener.Get(obj).onClick = OnTabChange;
 
         obj = transform.FindChild("Tab4").gameObject;
-        if (Localization.language != (string)"Chinese") {
-            obj.transform.localPosition = new Vector3((int)(130), (int)(290), 0);
+        if (Localization.language != "Chinese") {
+            obj.transform.localPosition = new Vector3(130, 290, 0);
             UISprite sprite = obj.transform.FindChild("Background").GetComponent<UISprite>();
             sprite.width = width;
             sprite = obj.transform.FindChild("HighLight").GetComponent<UISprite>();
             sprite.width = width;
             GameObject prompt = obj.transform.FindChild("Prompt").gameObject;
-            prompt.transform.localPosition = new Vector3((int)(100), (int)(20), 0);
+            prompt.transform.localPosition = new Vector3(100, 20, 0);
         }
         UIEventListener.Get(obj).onClick = OnTabChange;
         Lottery = transform.FindChild("Tab4/Prompt").gameObject;
