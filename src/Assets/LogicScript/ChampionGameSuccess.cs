@@ -42,7 +42,7 @@ public class ChampionGameSuccess : MonoBehaviour
 
         lbScore.text = ((int)RankingControl.Myself.Score).ToString();
         lbGold.text = gold.ToString();
-        if ((int)Config.comeType == 0)
+        if (Config.comeType == GameComeType.Gold)
         {
             lbAward.text = "15000";
             spriteAward.spriteName = "common_icon_gold";

@@ -48,7 +48,7 @@ public class ChampionGameWaitTime : MonoBehaviour
 
     void OnEnable()
     {
-        if ((int)Config.comeType == 0)
+        if (Config.comeType == GameComeType.Gold)
         {
             CompetitionStartTime = PlayerGameStatusSys.Get<DateTime>(GameDataKey.CompetitionGoldStartTime.ToString(), DateTime.MinValue);
         }
