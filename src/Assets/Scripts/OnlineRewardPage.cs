@@ -251,7 +251,7 @@ public class OnlineRewardPage : MonoBehaviour {
 		}
 		
 		//不可用  此时button不能点击
-		if (ra.RewardStatus == 0)
+		if (ra.RewardStatus == Config.RewardDataConfig.NoReceive)
 		{
 			items[i].transform.FindChild ("Button").gameObject.SetActive (true);
 			items[i].transform.FindChild ("HasReceivedSprite").gameObject.SetActive (false);
@@ -260,7 +260,7 @@ public class OnlineRewardPage : MonoBehaviour {
 			items[i].transform.FindChild ("Button/Label").GetComponent<UILocalize>().value = Localization.Get("Unavailable");
 		}
 		//可领取
-		else if (ra.RewardStatus == 1)
+		else if (ra.RewardStatus == Config.RewardDataConfig.CanReceive)
 		{
 			items[i].transform.FindChild ("Button").gameObject.SetActive (true);
 			items[i].transform.FindChild ("HasReceivedSprite").gameObject.SetActive (false);
@@ -269,13 +269,13 @@ public class OnlineRewardPage : MonoBehaviour {
 			items[i].transform.FindChild ("Button/Label").GetComponent<UILocalize>().value = Localization.Get("Available");
 		}
 		//已领取
-		else if (ra.RewardStatus == 2)
+		else if (ra.RewardStatus == Config.RewardDataConfig.HasReceived)
 		{
 			items[i].transform.FindChild ("Button").gameObject.SetActive (false);
 			items[i].transform.FindChild ("HasReceivedSprite").gameObject.SetActive (true);
 		}
 		//领取结束
-		else if (ra.RewardStatus == 3)
+		else if (ra.RewardStatus == Config.RewardDataConfig.HasEnded)
 		{
 			items[i].transform.FindChild ("Button").gameObject.SetActive (true);
 			items[i].transform.FindChild ("HasReceivedSprite").gameObject.SetActive (false);
@@ -315,7 +315,7 @@ public class OnlineRewardPage : MonoBehaviour {
 				itemIndex = i;
 				//根据奖励物品的类型更改相应的游戏货币
 				RewardAttribute ra = (RewardAttribute)itemRewardTable[itemIndex];
-				ra.RewardStatus = 2;//领取按钮隐藏
+				ra.RewardStatus = Config.RewardDataConfig.HasReceived;//领取按钮隐藏
 				switch(ra.RewardType)
 				{
 				    case 0:
