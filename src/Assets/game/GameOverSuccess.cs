@@ -332,7 +332,7 @@ public class GameOverSuccess : MonoBehaviour {
         itemRewardTable = AchievementRewardConfig.getInstance(true).rewardTable;
         for (int i = 0; i < itemRewardTable.Count; i++) {
             AchievementAttribute cc1 = (AchievementAttribute)itemRewardTable[i];
-            if (cc1.RewardStatus == 1) {
+            if (cc1.RewardStatus == Config.RewardDataConfig.CanReceive) {
                 if (cc1.ConditionType == 3 ||
                     cc1.ConditionType == 4 ||
                     cc1.ConditionType == 5 ||

@@ -137,7 +137,7 @@ public class Page7GameOver : UIPageBase {
 			for (int i = 0; i < itemRewardTable.Count; i++)
 			{
 				AchievementAttribute attr = (AchievementAttribute)itemRewardTable[i];
-				if (attr.RewardStatus == 1)
+				if (attr.RewardStatus == Config.RewardDataConfig.CanReceive)
 				{
 					lbAchievement.text = "["+attr.RewardTitle+"]";
 					AchievementRewardPage.itemPosIndex = i;
