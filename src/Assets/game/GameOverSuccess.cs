@@ -139,7 +139,7 @@ public class GameOverSuccess : MonoBehaviour {
 	}
 	void onClickFinish(GameObject finsh){
 		TalkingDataControl.TDReward(goldSum, RewardType.GamePlayReward ,PropType.Gold);
-		if((int)Config.competitionType==0){
+		if(Config.competitionType==RaceCategory.Normal){
 			TalkingDataControl.TDMissionCompleted(GameConfig.Scenes.CurrentIndex+1+" - "+(GameConfig.Modes.CurrentIndex+1));
 		}
 		if(ranking==1){
@@ -230,7 +230,7 @@ public class GameOverSuccess : MonoBehaviour {
         }
 		gameBg.alpha = Mathf.Lerp(gameBg.alpha,1f,Time.deltaTime * 2);
         if( Input.GetKeyDown(KeyCode.Escape)) {
-            if (Config.TestDriveTag == 0 && !Config.isScoreRanking)
+            if (Config.TestDriveTag == Config.TagStatus.TagByNormal && !Config.isScoreRanking)
             {
                 onClickFinish(null);
             }
