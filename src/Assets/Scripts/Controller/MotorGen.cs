@@ -41,7 +41,7 @@ public class MotorGen : MonoBehaviour
 	{
 		string moto = string.Empty;
 		string motoName = string.Empty;
-		selectMoto = (int)GameConfig.Motos.CurrentIndex;
+		selectMoto = GameConfig.Motos.CurrentIndex;
 
 		moto = @"Moto" + (GameConfig.Motos.CurrentIndex + 1);
 		motoName = @"Moto_V2/" + string.Format("moto{0:00}", GameConfig.Motos.CurrentIndex+1);
