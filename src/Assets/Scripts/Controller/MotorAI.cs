@@ -859,7 +859,7 @@ public class MotorAI : MonoBehaviour
             }
 
         orimaxSpeed = maxSpeed;
-        Config.nitrogenMaxSpeed = maxSpeed * 1.3f;
+        Config.nitrogenMaxSpeed = maxSpeed * Config.nitorgenSpeedRatio;
         
     }
 }
