@@ -75,7 +75,7 @@ public class GameOverFaild : MonoBehaviour {
         {
             //下次显示奖励
             //添加奖励
-            if(Random.Range(0, 100) < 50)
+            if(Random.Range(0, 100) < Config.showGiftPercentage)
             {
                 int rd = Random.Range(0, 100);
                 int random = 0;
