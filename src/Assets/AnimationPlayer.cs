@@ -3,7 +3,7 @@ using UnityEngine;
 public class AnimationPlayer : MonoBehaviour {
 	
 	private int index = 0;			//动画播放
-	private float accept = 0;       //时间
+	private float startTime = 0;       //时间
 
 	private GameObject sp1;			//直线放大动画以及对应alpha
 	private GameObject sp2;			
@@ -23,12 +23,12 @@ public class AnimationPlayer : MonoBehaviour {
 
 	//直线动画显示
 	void OnEnable() {
-		accept = Time.realtimeSinceStartup ;
+		startTime = Time.realtimeSinceStartup ;
 	}
 
 
 	void Start () {
-		accept = Time.realtimeSinceStartup ;
+		startTime = Time.realtimeSinceStartup ;
 	}
 	
 	void Update () {
@@ -44,18 +44,18 @@ public class AnimationPlayer : MonoBehaviour {
 
 	//手指动画：每1.5秒播放一次
 	private void PlayFingerAnim() {
-		if(Time.realtimeSinceStartup-accept>=0.45) {
+		if(Time.realtimeSinceStartup-startTime>=0.45) {
 			transform.FindChild("ShowPromptArrowSprite").GetComponent<TweenPosition>().enabled = false;
 			transform.FindChild("ShowPromptArrowSprite").localPosition = new Vector3(7.51f,23.97f,0);
 		}
-		if(Time.realtimeSinceStartup-accept>=0.6) {
+		if(Time.realtimeSinceStartup-startTime>=0.6) {
 			transform.FindChild("Round1").gameObject.SetActive(true);
 		}
-		if(Time.realtimeSinceStartup-accept>=1) {
+		if(Time.realtimeSinceStartup-startTime>=1) {
 			transform.FindChild("Round2").gameObject.SetActive(true);
 		}
-		if(Time.realtimeSinceStartup-accept>=1.5) {
-				accept = Time.realtimeSinceStartup;
+		if(Time.realtimeSinceStartup-startTime>=1.5) {
+				startTime = Time.realtimeSinceStartup;
 				transform.FindChild("Round1").gameObject.SetActive(false);
 				transform.FindChild("Round2").gameObject.SetActive(false);
 				transform.FindChild("ShowPromptArrowSprite").GetComponent<TweenPosition>().enabled = false;
@@ -65,7 +65,7 @@ public class AnimationPlayer : MonoBehaviour {
 
 	//直线更新动画：每1.2秒播放一次
 	private void PlayLine() {
-		if(Time.realtimeSinceStartup-accept>=0.3) {
+		if(Time.realtimeSinceStartup-startTime>=0.3) {
 			sp1.SetActive(true);
 			sp2.SetActive(true);
 			sp3.SetActive(true);
@@ -73,11 +73,11 @@ public class AnimationPlayer : MonoBehaviour {
 			sp2.GetComponent<UISprite>().color = new Color(1,1,1,0.2f);
 			sp3.GetComponent<UISprite>().color = new Color(1,1,1,0.2f);
 		}
-		if(Time.realtimeSinceStartup-accept>=0.4) {
+		if(Time.realtimeSinceStartup-startTime>=0.4) {
 			sp2.SetActive(false);
 			sp3.SetActive(false);
 		}
-		if(Time.realtimeSinceStartup-accept>=0.7) {
+		if(Time.realtimeSinceStartup-startTime>=0.7) {
 			sp1.SetActive(true);
 			sp2.SetActive(true);
 			sp3.SetActive(true);
@@ -86,11 +86,11 @@ public class AnimationPlayer : MonoBehaviour {
 			sp2.GetComponent<UISprite>().color = new Color(1,1,1,1);
 			sp3.GetComponent<UISprite>().color = new Color(1,1,1,0.2f);
 		}
-		if(Time.realtimeSinceStartup-accept>=0.8) {
+		if(Time.realtimeSinceStartup-startTime>=0.8) {
 			sp1.SetActive(false);
 			sp3.SetActive(false);
 		}
-		if(Time.realtimeSinceStartup-accept>=1.1) {
+		if(Time.realtimeSinceStartup-startTime>=1.1) {
 			sp1.SetActive(true);
 			sp2.SetActive(true);
 			sp3.SetActive(true);
@@ -99,10 +99,10 @@ public class AnimationPlayer : MonoBehaviour {
 			sp3.GetComponent<UISprite>().color = new Color(1,1,1,1);
 		}
 
-		if(Time.realtimeSinceStartup-accept>=1.2) {
+		if(Time.realtimeSinceStartup-startTime>=1.2) {
 			sp1.SetActive(false);
 			sp2.SetActive(false);
-			accept = Time.realtimeSinceStartup;
+			startTime = Time.realtimeSinceStartup;
 		}
 	}
 
