@@ -4,13 +4,13 @@ public class TitleMenuButton : MonoBehaviour
 {
 	public GameObject setting;
 
-	private GameObject start1;
+	private GameObject star1;
 
-	private GameObject start2;
+	private GameObject star2;
 
-	private GameObject start3;
+	private GameObject star3;
 
-	private GameObject start4;
+	private GameObject star4;
 
 	private static UILabel lblCup = null;
 
@@ -44,13 +44,13 @@ public class TitleMenuButton : MonoBehaviour
 
 		lblGold = transform.FindChild("TitleButton/GoldButton/Label").gameObject.GetComponent<UILabel>();
 
-		start1 = transform.FindChild("TitleButton/CupButton/Cup/Star").gameObject;
+		star1 = transform.FindChild("TitleButton/CupButton/Cup/Star").gameObject;
 
-		start2 = transform.FindChild("TitleButton/DiamondButton/Diamond/Star1").gameObject;
+		star2 = transform.FindChild("TitleButton/DiamondButton/Diamond/Star1").gameObject;
 
-		start3 = transform.FindChild("TitleButton/DiamondButton/Diamond/Star2").gameObject;
+		star3 = transform.FindChild("TitleButton/DiamondButton/Diamond/Star2").gameObject;
 
-		start4 = transform.FindChild("TitleButton/GoldButton/Diamond/Star").gameObject;
+		star4 = transform.FindChild("TitleButton/GoldButton/Diamond/Star").gameObject;
 
 		if (setting == null)
 		{
