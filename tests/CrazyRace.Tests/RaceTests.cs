@@ -437,7 +437,7 @@ public class RaceTests
 			"click Page4LevelPage/LevelView/Downside/Prop2", "click Page4LevelPage/LevelView/Downside/BuyButton", "page Page3ShowPage");
 		Assert.Equal(20, PlayerGameStatusSys.GetInt("Missile"));
 		Boss boss = ComponentFactory.Get<Boss>();
-		Assert.Equal(20, Config.currentBossDamage);
+		Assert.Equal(20, Config.currentBossHP);
 		while (Time.timeScale > 0)
 		{
 			Ride(game, 3);
@@ -450,7 +450,7 @@ public class RaceTests
 		Assert.True(Scene.Lookup("Page17MainPage/MainInfo/BossHP").activeSelf);
 		Assert.False(Scene.Lookup("Page17MainPage/MainInfo/BossWarnning").activeSelf);
 		bool bombs = false;
-		for (int i = 0; i < 540 && Config.currentBossDamage > 0 && Config.CurrentMode == GameMode.MainPlayMode; i++)
+		for (int i = 0; i < 540 && Config.currentBossHP > 0 && Config.CurrentMode == GameMode.MainPlayMode; i++)
 		{
 			if (!StaticObstacleGen.isInvincibleActive)
 			{
@@ -459,8 +459,8 @@ public class RaceTests
 			game.Do(i % 9 == 0 && boss.transform.position.z - At.z < 20 ? Props + 2 : "hold W", "hold W", "frames 5");
 			bombs |= GameObject.FindGameObjectsWithTag("BossBoom").Length > 0;
 		}
-		Assert.True(bombs, Config.isCrash + " " + Config.currentBossDamage + " " + At + " " + ComponentFactory.Get<Boss>().transform.position);
-		Assert.True(Config.currentBossDamage == 0, Config.isCrash + " " + Config.CurrentMode + " " + Config.finishStatus + " " + Time.timeScale + " " + Host.CurrentPage() + At + " t=" + Config.currentPlayTime);
+		Assert.True(bombs, Config.isCrash + " " + Config.currentBossHP + " " + At + " " + ComponentFactory.Get<Boss>().transform.position);
+		Assert.True(Config.currentBossHP == 0, Config.isCrash + " " + Config.CurrentMode + " " + Config.finishStatus + " " + Time.timeScale + " " + Host.CurrentPage() + At + " t=" + Config.currentPlayTime);
 		Assert.Contains("MainInfo/BossHP/Text: 0%", game.Do("show Page17MainPage"));
 		Assert.Equal(1, Config.finishStatus);
 		float y = boss.transform.position.y;

@@ -103,7 +103,7 @@ public class Boss : MonoBehaviour
             }
             if (isBossMoved)
             {
-                if (Config.currentBossDamage > currentBossLife / 3 * 2)
+                if (Config.currentBossHP > currentBossLife / 3 * 2)
                 {
                     if (Time.time - boomStartTime > boomShutIntervalTime[0])
                     {
@@ -111,7 +111,7 @@ public class Boss : MonoBehaviour
                         boomStartTime = Time.time;
                     }
                 }
-                else if (Config.currentBossDamage > currentBossLife / 3)
+                else if (Config.currentBossHP > currentBossLife / 3)
                 {
                     if (Time.time - boomStartTime > boomShutIntervalTime[1])
                     {
@@ -119,7 +119,7 @@ public class Boss : MonoBehaviour
                         boomStartTime = Time.time;
                     }
                 }
-                else if (Config.currentBossDamage > 0)
+                else if (Config.currentBossHP > 0)
                 {
                     if (Time.time - boomStartTime > boomShutIntervalTime[2])
                     {
@@ -217,7 +217,7 @@ public class Boss : MonoBehaviour
     public void SetBossData()
     {
         GetObjectPos();
-        Config.currentBossDamage = currentBossLife;
+        Config.currentBossHP = currentBossLife;
         SetBossPosition(0, bossPos.y, motoPos.z + bossCreateDistance);
     }
     private void BoomShot(int boomCount)
@@ -246,7 +246,7 @@ public class Boss : MonoBehaviour
     {
         if (col.gameObject.tag.Equals("Daodan") && isBossMoved)
         {
-            Config.currentBossDamage -= 1;
+            Config.currentBossHP -= 1;
             detonator.GetComponent<Detonator>().missileExplosion = Resources.Load("Sound/missileExplosion") as AudioClip;
             //发射爆炸体
             Vector3 pos = new Vector3(bossPos.x, bossPos.y, bossPos.z + 2f);
@@ -254,7 +254,7 @@ public class Boss : MonoBehaviour
             Destroy(col.gameObject);
             Destroy(prefab, 3f);
 
-            if (Config.currentBossDamage <= 0)
+            if (Config.currentBossHP <= 0)
             {
                 gameObject.GetComponent<Boss>().enabled = false;
                 if (transform.gameObject.GetComponent<CarFly>() == null)

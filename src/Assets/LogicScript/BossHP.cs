@@ -19,7 +19,7 @@ public class BossHP : MonoBehaviour
         screenPos = Camera.main.WorldToScreenPoint(ComponentFactory.Get<Boss>().HP.position);
 
         transform.localPosition = new Vector3(screenPos.x * 640 / Screen.width, screenPos.y * 1024 / Screen.height, 0);
-        value.fillAmount = (float)Config.currentBossDamage / (float)GameConfig.Modes.Current.FinishCondation;
+        value.fillAmount = (float)Config.currentBossHP / (float)GameConfig.Modes.Current.FinishCondation;
         text.text = ((int)(value.fillAmount * 100)) + "%" ;
     }
 }

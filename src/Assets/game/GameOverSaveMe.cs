@@ -153,7 +153,7 @@ public class GameOverSaveMe : MonoBehaviour {
         }
         else if (mType == ModeType.Boss)
         {
-            str = (int)(Config.currentBossDamage * 100f / GameConfig.Modes[modeIndex].FinishCondation) + "%" + tempStr;
+            str = (int)(Config.currentBossHP * 100f / GameConfig.Modes[modeIndex].FinishCondation) + "%" + tempStr;
         }
         return str;
 	}

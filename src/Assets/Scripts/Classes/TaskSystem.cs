@@ -101,7 +101,7 @@ public class TaskSystem : MonoBehaviour {
             }
             break;
           case ModeType.Boss:
-            if ( Config.currentBossDamage <= 0 ) {
+            if ( Config.currentBossHP <= 0 ) {
               GameControl.GameOver(1);
             }
             break;
@@ -126,7 +126,7 @@ public class TaskSystem : MonoBehaviour {
           currentValue = Config.GoldByPlaying;
           break;
         case ModeType.Boss:
-          currentValue = (int)Config.currentBossDamage;
+          currentValue = (int)Config.currentBossHP;
           break;
       }
       for ( int i = 0; i < GameConfig.Modes.Current.Rank.Length; i++ ) {

@@ -76,7 +76,7 @@ public static class Config
     public static float currentPlayTime = 0;                                //游戏纪录玩家当前前行的时间
     public static float currentPlayDistance = 0;                         //游戏纪录玩家当前前行的距离
     public static float currentPlayScore = 0;                                 //游戏当前纪录的分数
-    public static float currentBossDamage = 0;                           //游戏纪录玩家命中boss的次数，用来换算成boss的血量
+    public static float currentBossHP = 0;                           //游戏纪录玩家命中boss的次数，用来换算成boss的血量
     private static int _currentPlayOverCar = 0;                            //超车的次数             
     public static int currentLevelPlayCount = 0;                          //当前关卡玩家遇到障碍物的次数，包括boos关卡
     private static int _currentProfectOverCar = 0;                        //完美超车的次数
@@ -261,7 +261,7 @@ public static class Config
 		
 		currentCupType	= (GameConfig.Modes.Current.TimeLimit > 0) ? 0 : 4;
         GoldByPlaying = 0;
-        currentBossDamage = 0;
+        currentBossHP = 0;
         isFirstPlayLevel1 = false;
 
         if (GameConfig.Scenes.CurrentIndex == 0 && GameConfig.Modes.CurrentIndex == 0)

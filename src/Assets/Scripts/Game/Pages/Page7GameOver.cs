@@ -125,7 +125,7 @@ public class Page7GameOver : UIPageBase {
 		}
 		else if (mType == ModeType.Boss)
 		{
-			return (int)Config.currentBossDamage;
+			return (int)Config.currentBossHP;
 		}
 		return 0;
 	}
