@@ -13,7 +13,7 @@ public class CompetitionSelect : MonoBehaviour
     private List<PlayerInfo> GoldPlayInfo;
     private List<PlayerInfo> JewelPlayInfo;
 
-    private bool isAward = true;
+    private bool noAward = true;
 
     void Awake()
     {
@@ -70,14 +70,14 @@ public class CompetitionSelect : MonoBehaviour
     void OpenNextWinPeoPle()
     {
         if (isNetOK) {
-            isAward = true;
+            noAward = true;
             GoldPlayInfo = RankingControl.GetPeopleRaceRanking(GameComeType.Gold);
             JewelPlayInfo = RankingControl.GetPeopleRaceRanking(GameComeType.Emerald);
 
             if (NetService.GameResidueGoldTime.TotalHours > 12d && GoldPlayInfo != null) {
                 for (int i = 0; i < 3; i++) {
                     if (GoldPlayInfo[i].IsMyself) {
-                        isAward = false;
+                        noAward = false;
                         GameChampionship.showWindows("Win9SuccessHint", false);
                         for (int j = 0; j < 6; j++) {
                             imgSuccessAward.transform.GetChild(j).gameObject.SetActive(false);
@@ -95,7 +95,7 @@ public class CompetitionSelect : MonoBehaviour
             if (NetService.GameResidueJewelTime.TotalHours > 12d && JewelPlayInfo != null) {
                 for (int i = 0; i < 3; i++) {
                     if (JewelPlayInfo[i].IsMyself) {
-                        isAward = false;
+                        noAward = false;
                         GameChampionship.showWindows("Win9SuccessHint", false);
                         for (int j = 0; j < 6; j++) {
                             imgSuccessAward.transform.GetChild(j).gameObject.SetActive(false);
@@ -109,7 +109,7 @@ public class CompetitionSelect : MonoBehaviour
                 }
             }
 
-            if (isAward) {
+            if (noAward) {
                 if (GameConfig.Motos.UnLockCount > 1) {
                     GameChampionship.showWindows("Win5GameCome", true);
                 }

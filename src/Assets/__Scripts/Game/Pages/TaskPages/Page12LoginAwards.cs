@@ -12,7 +12,7 @@ public class Page12LoginAwards : UIPageBase
     private GameObject day6;
     private GameObject day7;
     private GameObject msg;
-    private GameObject buyButton;
+    private GameObject receiveButton;
     private GameObject flag;
     private UISprite nowNext;
     private UISprite nowOk;
@@ -57,8 +57,8 @@ public class Page12LoginAwards : UIPageBase
         day6.transform.FindChild("Price").GetComponent<UILabel>().text = "x" + Config.GoldList[5].ToString();
         day7 = transform.FindChild("ContentBgSprite/Content1/LoginAwards/Center/SevenDay").gameObject;
         day7.transform.FindChild("Price").GetComponent<UILabel>().text = "x" + Config.GoldList[6].ToString();
-        buyButton = transform.FindChild("ContentBgSprite/Content1/LoginAwards/ReceiveButton").gameObject;
-        UIEventListener.Get(buyButton).onClick = onClickReceive;
+        receiveButton = transform.FindChild("ContentBgSprite/Content1/LoginAwards/ReceiveButton").gameObject;
+        UIEventListener.Get(receiveButton).onClick = onClickReceive;
         msg = transform.FindChild("ContentBgSprite/Content1/LoginAwards/Msg").gameObject;
         CombeLoginTimesCount = PlayerGameStatusSys.GetInt(GameDataKey.CombeLoginTimes.ToString());
         if (CombeLoginTimesCount >= 7)
