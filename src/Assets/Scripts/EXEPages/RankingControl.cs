@@ -304,7 +304,7 @@ public static class RankingControl
     }
 
     /// <summary>
-    /// 与 GetMyWorldRanking 配合的编号基数：第 i 行显示为 num - 50 + i，即第一行的名次 + 50；
+    /// 与 GetMyWorldRanking 配合的编号基数：第 i 行显示为 rankingNum - 50 + i，即第一行的名次 + 50；
     /// 0 = 没有名次。总积分取存档 TotalRankingScore。
     /// </summary>
     public static int GetMyWorldRankingNum(List<PlayerInfo> worldTop)

@@ -133,7 +133,7 @@ public class PageRankingView : UIPageBase
 
 		GetMyWorldRankingData();
 
-		ScrollViewConfig(grid.GetComponent<UIGrid>().cellHeight * 20);
+		ScrollViewConfig(grid.GetComponent<UIGrid>().cellHeight * RankingControl.MyRow);
 	}
 
 	private void GetWorldRankingData()
@@ -220,9 +220,9 @@ public class PageRankingView : UIPageBase
 	{
 		List<PlayerInfo> rankingList = RankingControl.GetMyWorldRanking(listCount, totalRankingScore);
 		
-		int num = RankingControl.GetMyWorldRankingNum(rankingConfig.GetWorldRankingData());
+		int rankingNum = RankingControl.GetMyWorldRankingNum(rankingConfig.GetWorldRankingData());
 		
-		if (rankingList.Count != 0 && num != 0)
+		if (rankingList.Count != 0 && rankingNum != 0)
 		{
 			if(!scrollView.activeSelf)
 			{
@@ -236,7 +236,7 @@ public class PageRankingView : UIPageBase
 				
 				items[i].SetActive(true);
 				items[i].transform.FindChild("Number").gameObject.SetActive(false);			
-				items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (num - listCount + i).ToString();
+				items[i].transform.FindChild("NumberLabel").GetComponent<UILabel>().text = (rankingNum - listCount + i).ToString();
 				items[i].transform.FindChild("NameLabel").GetComponent<UILabel>().text = playerInfo.Name;
 				items[i].transform.FindChild("ScoreLabel").GetComponent<UILabel>().text = ((int)playerInfo.Score).ToString();
 				
@@ -254,7 +254,7 @@ public class PageRankingView : UIPageBase
 					items[i].transform.FindChild("Background3").gameObject.SetActive(false);
 				}
 				
-				if( (playerInfo).IsMyself)
+				if( playerInfo.IsMyself)
 				{
 					items[i].transform.FindChild("Background1").gameObject.SetActive(false);
 					items[i].transform.FindChild("Background2").gameObject.SetActive(false);
