@@ -179,7 +179,7 @@ public class OnlineRewardPage : MonoBehaviour {
 				}
 				else
 				{
-					items[i].transform.FindChild ("CountLabel").GetComponent<UILabel> ().text = ra.RewardAmount.ToString();
+					items[i].transform.FindChild ("CountLabel").GetComponent<UILabel> ().text = ra.RewardAmount;
 				}
 				FlashCondition (ra, i);	
 				
@@ -434,7 +434,7 @@ public class OnlineRewardPage : MonoBehaviour {
         }
         else
         {
-            msg.transform.FindChild("Label2").GetComponent<UILabel>().text = ra.RewardAmount.ToString();
+            msg.transform.FindChild("Label2").GetComponent<UILabel>().text = ra.RewardAmount;
         }
 		Invoke("WaitingTime", 2);
 	}

@@ -38,7 +38,7 @@ public class FilterText
 
         for (int i = 0; i < nmcharlong; i++) {
             foreach (string filterdate in filterTxtList) {
-                if (chartxts[i].ToString().Equals(filterdate.Substring(0, 1).ToString())) {
+                if (chartxts[i].ToString().Equals(filterdate.Substring(0, 1))) {
                     if (nmcharlong - filterdate.Length >= i) {
                         if (checkTxt.Substring(i, filterdate.Length).Equals(filterdate)) {
                             checkTxt = checkTxt.Replace(checkTxt.Substring(i, filterdate.Length), "*");
