@@ -343,8 +343,8 @@ public class Page17MainPage : UIPageBase
             propProgress[(int)PropType.Nitrogen].transform.parent.gameObject.SetActive(true);
         }
         //左右手模式
-        bool isRight = PlayerGameStatusSys.GetBool(GameDataKey.LeftHandMode.ToString(), false);
-        if (((propPanel.transform.localPosition.x < 0) ^ isRight))
+        bool isLeftHandMode = PlayerGameStatusSys.GetBool(GameDataKey.LeftHandMode.ToString(), false);
+        if (((propPanel.transform.localPosition.x < 0) ^ isLeftHandMode))
         {
             propPanel.transform.localPosition = new Vector3(-propPanel.transform.localPosition.x, propPanel.transform.localPosition.y, propPanel.transform.localPosition.z);
         }

@@ -417,11 +417,11 @@ public class Page11RefitPage : MonoBehaviour
     {
         if (obj.GetComponent<Animation>() == null)
         {
-            Animation k = obj.AddComponent<Animation>();
-            k.AddClip(animation.GetClip("RightIn"), "RightIn");
-            k.AddClip(animation.GetClip("RightOut"), "RightOut");
-            k.AddClip(animation.GetClip("LeftIn"), "LeftIn");
-            k.AddClip(animation.GetClip("LeftOut"), "LeftOut");
+            Animation animating = obj.AddComponent<Animation>();
+            animating.AddClip(animation.GetClip("RightIn"), "RightIn");
+            animating.AddClip(animation.GetClip("RightOut"), "RightOut");
+            animating.AddClip(animation.GetClip("LeftIn"), "LeftIn");
+            animating.AddClip(animation.GetClip("LeftOut"), "LeftOut");
         }
     }
 

@@ -77,13 +77,13 @@ public class Page4LevelPage : MonoBehaviour
             UIEventListener.Get(go.transform.FindChild("ClickButton").gameObject).onClick = onClickCup;
 
             Vector3 position = new Vector3(Mathf.Sin((float)i) * 100, item.transform.localPosition.y + distance * i, 0);
-            Vector3 position2 = new Vector3(Mathf.Sin(i - 0.5f) * 100, position.y - 100f, 0);
+            Vector3 pathPointPosition = new Vector3(Mathf.Sin(i - 0.5f) * 100, position.y - 100f, 0);
 
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = transItems.localPosition + position;
             GameObject pathPoint = go.transform.FindChild("PathPoint").gameObject;
             pathPoint.SetActive(true);
-            pathPoint.transform.position = go.transform.parent.TransformPoint(position2);
+            pathPoint.transform.position = go.transform.parent.TransformPoint(pathPointPosition);
             go.transform.FindChild("LevelNum").GetComponent<UILabel>().text = (i + 1).ToString();
             itemsHeight = go.transform.localPosition.y - boundaryHeight + 2048;
         }
@@ -94,8 +94,8 @@ public class Page4LevelPage : MonoBehaviour
             {
                 if (GameConfig.Modes[j].ModeType == ModeType.Gold)
                 {
-                    int index2 = i * GameConfig.Modes.Count + j;
-                    Transform tf = transItems.FindChild("Item" + index2);
+                    int index = i * GameConfig.Modes.Count + j;
+                    Transform tf = transItems.FindChild("Item" + index);
                     tf.FindChild("LevelCup/lock").gameObject.SetActive(false);
                     tf.FindChild("LevelCup/gold_gold").gameObject.SetActive(true);
                 }
