@@ -330,9 +330,9 @@ public class Page17MainPage : UIPageBase
         }
         //设置道具数据
         propDurationSecond[(int)PropType.Nitrogen] = GameConfig.Motos.Current.NitrogenTime;
-        propDurationSecond[(int)PropType.Invincible] = 12;
+        propDurationSecond[(int)PropType.Invincible] = Config.invincibleDuration;
         propDurationSecond[(int)PropType.Missile] = 0.8f;
-        propDurationSecond[(int)PropType.Lodestone] = 18f;
+        propDurationSecond[(int)PropType.Lodestone] = Config.lodestoneDuration;
 
         if (GameConfig.Modes.CurrentType == ModeType.PerfectOverCar)
         {

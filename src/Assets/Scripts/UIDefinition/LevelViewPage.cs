@@ -160,7 +160,7 @@ public class LevelViewPage : UIPageBase
             case PropType.Invincible:
                 titleKey = Localization.Get("InvincibleKey");
                 numKey = "x"+Stageproperty[0,0];
-                descKey = string.Format(Localization.Get("PropsInfoInvincible"), 12.0f, PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString()));
+                descKey = string.Format(Localization.Get("PropsInfoInvincible"), Config.invincibleDuration, PlayerGameStatusSys.GetInt(GameDataKey.Invincible.ToString()));
                 break;
             case PropType.Missile:
                 titleKey = Localization.Get("MissileKey");
@@ -170,7 +170,7 @@ public class LevelViewPage : UIPageBase
             case PropType.Nitrogen:
                 titleKey = Localization.Get("NitrogenKey");
                 numKey ="x"+Stageproperty[2,0];
-                descKey = string.Format(Localization.Get("PropsInfoNitrogen"), 10.0f, PlayerGameStatusSys.GetInt(GameDataKey.Nitrogen.ToString()));
+                descKey = string.Format(Localization.Get("PropsInfoNitrogen"), Config.nitrogenDuration, PlayerGameStatusSys.GetInt(GameDataKey.Nitrogen.ToString()));
                 break;
         }
         if (bigSprite != null)
