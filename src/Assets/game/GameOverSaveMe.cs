@@ -90,7 +90,7 @@ public class GameOverSaveMe : MonoBehaviour {
 			}
 		}
 	}
-	void Skip(GameObject btnSave){
+	void Skip(GameObject btnSkip){
 		panel=transform.parent.parent.gameObject;
 		panel.SetActive(false);
 		panel=transform.parent.parent.parent.FindChild("failed").gameObject;

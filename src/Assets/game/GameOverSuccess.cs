@@ -103,9 +103,9 @@ public class GameOverSuccess : MonoBehaviour {
 
 		goldSum = goldCount + goldAward;
 		goldSum += (int)(GameConfig.Motos.Current.GoldNum * goldSum /100f);
-        int cc = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString());
-        cc += goldSum;
-        PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), cc);
+        int gold = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString());
+        gold += goldSum;
+        PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), gold);
         int goldByGameOver = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0);
         goldByGameOver += goldSum;
         PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), goldByGameOver);
@@ -171,9 +171,9 @@ public class GameOverSuccess : MonoBehaviour {
         {
             goldSum += goldBox[iWhich];
             isGoldSumIncreasing = true;
-            int cc = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString());
-            cc += goldBox[iWhich];
-            PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), cc);
+            int gold = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString());
+            gold += goldBox[iWhich];
+            PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), gold);
             int goldByGameOver = PlayerGameStatusSys.GetInt(GameDataKey.GoldByGameOver.ToString(), 0);
             goldByGameOver += goldBox[iWhich];
             PlayerGameStatusSys.SetInt(GameDataKey.GoldByGameOver.ToString(), goldByGameOver);
@@ -319,9 +319,9 @@ public class GameOverSuccess : MonoBehaviour {
         }
         else if (shareCount < 3)
         {
-            int cc = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString());
-            cc += 300;
-            PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), cc);
+            int gold = PlayerGameStatusSys.GetInt(GameDataKey.Gold.ToString());
+            gold += 300;
+            PlayerGameStatusSys.SetInt(GameDataKey.Gold.ToString(), gold);
         }
         shareCount++;
         PlayerGameStatusSys.SetInt(GameDataKey.ShareCount.ToString(), shareCount);
@@ -331,40 +331,40 @@ public class GameOverSuccess : MonoBehaviour {
         int index = Random.Range(14, 16);
         itemRewardTable = AchievementRewardConfig.getInstance(true).rewardTable;
         for (int i = 0; i < itemRewardTable.Count; i++) {
-            AchievementAttribute cc1 = (AchievementAttribute)itemRewardTable[i];
-            if (cc1.RewardStatus == Config.RewardDataConfig.CanReceive) {
-                if (cc1.ConditionType == 3 ||
-                    cc1.ConditionType == 4 ||
-                    cc1.ConditionType == 5 ||
-                    cc1.ConditionType == 13 ||
-                    cc1.ConditionType == 15 ||
-					cc1.ConditionType == 17)
+            AchievementAttribute attr = (AchievementAttribute)itemRewardTable[i];
+            if (attr.RewardStatus == Config.RewardDataConfig.CanReceive) {
+                if (attr.ConditionType == 3 ||
+                    attr.ConditionType == 4 ||
+                    attr.ConditionType == 5 ||
+                    attr.ConditionType == 13 ||
+                    attr.ConditionType == 15 ||
+					attr.ConditionType == 17)
 				{
                     index = Random.Range(1, 5);
                 }
-				else if(cc1.ConditionType == 7 ||
-				        cc1.ConditionType == 8 ||
-				        cc1.ConditionType == 9 ||
-				        cc1.ConditionType == 10){
+				else if(attr.ConditionType == 7 ||
+				        attr.ConditionType == 8 ||
+				        attr.ConditionType == 9 ||
+				        attr.ConditionType == 10){
 					index = Random.Range(5,7);
 				}
-				else if(cc1.ConditionType == 0 ||
-				        cc1.ConditionType == 1 ||
-				        cc1.ConditionType == 6 ||
-				        cc1.ConditionType == 14 ||
-						cc1.ConditionType == 19)
+				else if(attr.ConditionType == 0 ||
+				        attr.ConditionType == 1 ||
+				        attr.ConditionType == 6 ||
+				        attr.ConditionType == 14 ||
+						attr.ConditionType == 19)
 				{
 					index = Random.Range(7,10);
 				}
-				else if(cc1.ConditionType == 2 ||
-				        cc1.ConditionType == 16 ||
-						cc1.ConditionType == 18)
+				else if(attr.ConditionType == 2 ||
+				        attr.ConditionType == 16 ||
+						attr.ConditionType == 18)
 				{
 					index = Random.Range(10,13);
 				}
-				else if(cc1.ConditionType == 11 ||
-					cc1.ConditionType == 12 ||
-				        cc1.ConditionType == 20)
+				else if(attr.ConditionType == 11 ||
+					attr.ConditionType == 12 ||
+				        attr.ConditionType == 20)
 				{	
 					index = 13;
 				}
