@@ -18,8 +18,8 @@ public class BossHP : MonoBehaviour
     {
         screenPos = Camera.main.WorldToScreenPoint(ComponentFactory.Get<Boss>().HP.position);
 
-        transform.localPosition = new Vector3(screenPos.x * 640 / Screen.width, screenPos.y * 1024 / Screen.height, 0);
-        value.fillAmount = (float)Config.currentBossHP / (float)GameConfig.Modes.Current.FinishCondation;
+        transform.localPosition = new Vector3(screenPos.x * GUIConfig.maxBGWidth / Screen.width, screenPos.y * GUIConfig.maxBGHeight / Screen.height, 0);
+        value.fillAmount = Config.currentBossHP / (float)GameConfig.Modes.Current.FinishCondation;
         text.text = ((int)(value.fillAmount * 100)) + "%" ;
     }
 }

@@ -849,8 +849,8 @@ public class MotorAI : MonoBehaviour
     {
         if (motorCategory != (GameConfig.Motos.Count-1))
             {
-                minSpeed = (GameConfig.Motos[motorCategory].MinSpeed + (GameConfig.Motos[motorCategory+1].MinSpeed - GameConfig.Motos[motorCategory].MinSpeed)/5f * GameConfig.Motos[motorCategory].Level) / 3.6f;
-                maxSpeed = (GameConfig.Motos[motorCategory].MaxSpeed + (GameConfig.Motos[motorCategory+1].MaxSpeed - GameConfig.Motos[motorCategory].MaxSpeed)/5f * GameConfig.Motos[motorCategory].Level)/ 3.6f;
+                minSpeed = (GameConfig.Motos[motorCategory].MinSpeed + (GameConfig.Motos[motorCategory+1].MinSpeed - GameConfig.Motos[motorCategory].MinSpeed)/Config.MaxMotoLevel * GameConfig.Motos[motorCategory].Level) / 3.6f;
+                maxSpeed = (GameConfig.Motos[motorCategory].MaxSpeed + (GameConfig.Motos[motorCategory+1].MaxSpeed - GameConfig.Motos[motorCategory].MaxSpeed)/Config.MaxMotoLevel * GameConfig.Motos[motorCategory].Level)/ 3.6f;
             }
             else
             {

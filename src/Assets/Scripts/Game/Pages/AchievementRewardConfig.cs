@@ -106,7 +106,7 @@ public class AchievementRewardConfig
         for (int i = 0; i < rewardTable.Count; i++)
         {
             AchievementAttribute attr = (AchievementAttribute)rewardTable[i];
-            int status = 0;
+            int status = Config.RewardDataConfig.NoReceive;
             if (i < saved.Length)
             {
                 int.TryParse(saved[i], out status);
