@@ -259,8 +259,8 @@ public class TaskSystem : MonoBehaviour {
       int turndistance = GetTurnDistance();
       float carSpeed = GetObstacleSpeed();
       bool isTurn = GetCarBehavior();
-      int isTrunLeftOrRight = GetTurnLeftOrRight(isTurn, roadway);
-      lastPosition = ComponentFactory.Get<MovableObstacleGen>().ProduceObstacles(carCategory, carSpeed, isTurn, isTrunLeftOrRight, roadway, positionVector3, rotation, turndistance);
+      int turnDirection = GetTurnLeftOrRight(isTurn, roadway);
+      lastPosition = ComponentFactory.Get<MovableObstacleGen>().ProduceObstacles(carCategory, carSpeed, isTurn, turnDirection, roadway, positionVector3, rotation, turndistance);
       generationCount--;
     }
   }
@@ -326,8 +326,7 @@ public class TaskSystem : MonoBehaviour {
   /// 获取车道
   /// </summary>
   private int GetRoadway() {
-    int num = Random.Range(1, 4);
-    return num;
+    return Random.Range(1, 4);
   }
   /// <summary>
   /// 获取交通工具运行时的速度
@@ -413,8 +412,7 @@ public class TaskSystem : MonoBehaviour {
       if ( ComponentFactory.Get<StaticObstacleGen>().GetLastPosForGoldRoad().z - position.z < 80 ||
            ComponentFactory.Get<StaticObstacleGen>().GetLastPosForGoldRoad() == Vector3.zero ) {
         if ( isCreate == true ) {
-          float endPosZ = position.z;
-          if ( endPosZ + 100 > start ) {
+          if ( position.z + 100 > start ) {
             isCreate = false;
             int roadWay = GetRoadway();
             int otherRoad = GetRoadWayByIndex(roadWay, GetRoadway());
@@ -493,25 +491,25 @@ public class TaskSystem : MonoBehaviour {
 
   private void GenerateProps() {
     int roadway = 0;
-    int type2 = 0;
+    int emeraldRoadway = 0;
     if ( Time.time - propsTime >= Config.intervalProps ) {
       propsTime = Time.time;
       int propNum = 0;
       float debrisY = 0;
-      int num = Random.Range(0, 100);
-      if ( num < 30 ) {
-        if ( num <= 12 ) {
+      int roll = Random.Range(0, 100);
+      if ( roll < 30 ) {
+        if ( roll <= 12 ) {
           propNum = 2;
-        } else if ( num <= 21 ) {
+        } else if ( roll <= 21 ) {
           propNum = 1;
         } else {
           propNum = 0;
         }
       }
-      if ( num < 50 && num >= 30 ) {
+      if ( roll < 50 && roll >= 30 ) {
         propNum = 5;
       }
-      if ( num >= 50 ) {
+      if ( roll >= 50 ) {
         propNum = 6;
       }
       roadway = Random.Range(0, 3);
@@ -571,7 +569,7 @@ public class TaskSystem : MonoBehaviour {
       propsInstance[propNum].transform.position = new Vector3(carStandardPostionX[roadway], debrisY, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 60);
     }
     if ( Config.GamePlayTotalTime + (Time.time - Config.playStartTime) - emeraldTime >= Config.intervalEmerald ) {
-      type2 = Random.Range(0, 3);
+      emeraldRoadway = Random.Range(0, 3);
 
       emeraldTime = Config.GamePlayTotalTime + (Time.time - Config.playStartTime);
 
@@ -583,7 +581,7 @@ public class TaskSystem : MonoBehaviour {
 
       }
       propsInstance[4].SetActive(true);
-      propsInstance[4].transform.position = new Vector3(carStandardPostionX[type2], 1, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 80);
+      propsInstance[4].transform.position = new Vector3(carStandardPostionX[emeraldRoadway], 1, ComponentFactory.Get<MotorAI>().GetCurrentPosition().z + 80);
     }
   }
   #endregion
@@ -606,11 +604,11 @@ public class TaskSystem : MonoBehaviour {
       return;
     }
     if ( Time.time - curveTime > RandomCurveTime() ) {
-      int num = Random.Range(1, 4);
+      int baseCount = Random.Range(1, 4);
       if ( Config.competitionType == RaceCategory.Normal ) {
-        generationCount = num + GameConfig.Scenes.CurrentIndex + GameConfig.Modes.CurrentIndex / 2;
+        generationCount = baseCount + GameConfig.Scenes.CurrentIndex + GameConfig.Modes.CurrentIndex / 2;
       } else {
-        generationCount = num + GameConfig.Scenes.CurrentIndex + (int)(Config.currentPlayTime) / 30;
+        generationCount = baseCount + GameConfig.Scenes.CurrentIndex + (int)(Config.currentPlayTime) / 30;
         if ( generationCount > 20 ) {
           generationCount = 20;
         }
