@@ -40,8 +40,7 @@ public class ChampionGameWaitTime : MonoBehaviour
     {
         if (Time.time - acceptTime >= 1.0f)
         {
-            TimeSpan left = TimeSpan.FromTicks(Math.Max(0, (CompetitionStartTime - NetService.TimeNow).Ticks));
-            time.text = ((int)left.TotalHours).ToString("00") + left.ToString(@"\:mm\:ss");
+            time.text = NetService.TimeLeftText(CompetitionStartTime);
             acceptTime = Time.time;
         }
     }

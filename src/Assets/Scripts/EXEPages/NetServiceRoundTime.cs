@@ -21,4 +21,11 @@ public static partial class NetService
         DateTime start = PlayerGameStatusSys.Get<DateTime>(key.ToString(), DateTime.MinValue);
         return TimeNow - start;
     }
+
+    /// <summary>距 end 还剩的时间，按 时:分:秒 显示；已过则为 00:00:00</summary>
+    public static string TimeLeftText(DateTime end)
+    {
+        TimeSpan left = TimeSpan.FromTicks(Math.Max(0, (end - TimeNow).Ticks));
+        return ((int)left.TotalHours).ToString("00") + left.ToString(@"\:mm\:ss");
+    }
 }
